@@ -46,7 +46,6 @@ namespace com.norriria.gameworks
             {
                 s_instance = this;
                 DontDestroyOnLoad(gameObject);
-                m_bInitialized = true;
             }
         }
 
