@@ -130,7 +130,7 @@ public class DetailDropObjectController : LayoutController
 			return;
 		}
 
-		if (UserData.GetFlag("ItemMax"))
+		if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
 		{
 			gameManager.IsItemMax();
 			return;
@@ -157,7 +157,7 @@ public class DetailDropObjectController : LayoutController
 	// マッチ取得
 	private void GetItemMatch()
 	{
-		if (UserData.GetFlag("ItemMax"))
+		if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
 		{
 			gameManager.IsItemMax();
 			return;

@@ -95,7 +95,7 @@ public class DetailKagoController : LayoutController
         }
 
 
-        if (UserData.GetFlag("ItemMax"))
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;

@@ -198,7 +198,7 @@ public class DetailLakeHoleController : LayoutController
 	{
 		// When the inventory is full the fish stays in place and no flag is set, so the player can
 		// try again later.
-		if(UserData.GetFlag("ItemMax"))
+		if(FlagModel.GetFlag(FlagModel.Key.ItemMax))
 			gameManager.IsItemMax();
 		else
 		{
@@ -267,7 +267,7 @@ public class DetailLakeHoleController : LayoutController
 	//鍵を手に入れる
 	private void GetItemKey()
 	{
-		if(UserData.GetFlag("ItemMax"))
+		if(FlagModel.GetFlag(FlagModel.Key.ItemMax))
 			gameManager.IsItemMax();
 		else
 		{

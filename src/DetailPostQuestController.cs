@@ -85,7 +85,7 @@ public class DetailPostQuestController : LayoutController
 	//鍵を取得
 	private void GetItemKey()
 	{
-		if (UserData.GetFlag("ItemMax"))
+		if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
 		{
 			gameManager.IsItemMax();
 			return;

@@ -71,7 +71,7 @@ public class DetailPowerPlantController : LayoutController
 	{
 		// Checked before the flag is set, so with a full inventory the shovel stays in place and
 		// can be taken later.
-		if (UserData.GetFlag("ItemMax"))
+		if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
 		{
 			gameManager.IsItemMax();
 			return;

@@ -58,7 +58,7 @@ public class DetailRaccoonDogController : LayoutController
     void GetItemKnit()
     {
         // かばんがいっぱいならalert出す
-        if(UserData.GetFlag("ItemMax"))
+        if(FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;

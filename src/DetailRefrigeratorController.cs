@@ -88,7 +88,7 @@ public class DetailRefrigeratorController : LayoutController
     void GetItemMeat()
     {
         // かばんがいっぱいならalert出す
-        if(UserData.GetFlag("ItemMax"))
+        if(FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;
@@ -110,7 +110,7 @@ public class DetailRefrigeratorController : LayoutController
         if(UserData.nowStageNumber == Const.StartChallenge_StageNumber) return;
 
         // かばんがいっぱいならalert出す
-        if(UserData.GetFlag("ItemMax"))
+        if(FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;

@@ -164,7 +164,7 @@ public class Room10Controller : LayoutController
     void GetItemAx()
     {
         // かばんがいっぱいならalert出す
-        if(UserData.GetFlag("ItemMax"))
+        if(FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;
@@ -180,7 +180,7 @@ public class Room10Controller : LayoutController
     void GetItemPaper()
     {
         // かばんがいっぱいならalert出す
-        if(UserData.GetFlag("ItemMax"))
+        if(FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;
@@ -310,7 +310,7 @@ public class Room10Controller : LayoutController
     void GetItemCheeseFondue()
     {
         // かばんがいっぱいならalert出す
-        if(UserData.GetFlag("ItemMax"))
+        if(FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;

@@ -189,7 +189,7 @@ public class Room11Controller : LayoutController
 	{
 		// When the inventory is full nothing is given and no flag is set, so the item stays
 		// clickable.
-		if (UserData.GetFlag("ItemMax"))
+		if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
 		{
 			gameManager.IsItemMax();
 			return;
@@ -206,7 +206,7 @@ public class Room11Controller : LayoutController
 	// ライター
 	private void GetItemLighter()
 	{
-		if (UserData.GetFlag("ItemMax"))
+		if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
 		{
 			gameManager.IsItemMax();
 			return;
@@ -221,7 +221,7 @@ public class Room11Controller : LayoutController
 	// 壺
 	private void GetItemPot()
 	{
-		if (UserData.GetFlag("ItemMax"))
+		if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
 		{
 			gameManager.IsItemMax();
 			return;

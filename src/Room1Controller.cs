@@ -184,7 +184,7 @@ public class Room1Controller : LayoutController
 	{
 		// If the inventory is full, isAnimation is never cleared here, so the guarded clicks stay
 		// blocked.
-		if(UserData.GetFlag("ItemMax"))
+		if(FlagModel.GetFlag(FlagModel.Key.ItemMax))
 			gameManager.IsItemMax();
 		else
 		{

@@ -133,7 +133,7 @@ public class Room3Controller : LayoutController
     /// </summary>
     private void GetItemShovel()
     {
-        if (UserData.GetFlag("ItemMax"))
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;
@@ -185,7 +185,7 @@ public class Room3Controller : LayoutController
     /// </summary>
     private void GetItemScarf()
     {
-        if (UserData.GetFlag("ItemMax"))
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;

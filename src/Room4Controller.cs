@@ -243,7 +243,7 @@ public class Room4Controller : LayoutController
 
     private void GetItemAx()
     {
-        if (UserData.GetFlag("ItemMax"))
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;
@@ -301,7 +301,7 @@ public class Room4Controller : LayoutController
     {
         //Stage3ではない時
         if (UserData.nowStageNumber != 3) return;
-        if (UserData.GetFlag("ItemMax"))
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;
@@ -352,7 +352,7 @@ public class Room4Controller : LayoutController
             gameManager.ShowTapText("GetItemBaitAfter");
             return;
         }
-        if (UserData.GetFlag("ItemMax"))
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;
@@ -375,7 +375,7 @@ public class Room4Controller : LayoutController
 
     private void GetItemMoldKey()
     {
-        if (UserData.GetFlag("ItemMax"))
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;

@@ -109,7 +109,7 @@ public class Room6Controller : LayoutController
     {
         // With a full inventory nothing is taken and no flag is set, so the object stays
         // clickable.
-        if(UserData.GetFlag("ItemMax")) {
+        if(FlagModel.GetFlag(FlagModel.Key.ItemMax)) {
             gameManager.IsItemMax();
         }else{
             gameManager.GetItem(8,true);
@@ -122,7 +122,7 @@ public class Room6Controller : LayoutController
     // アイテムを取得する（FishingRod）
     void GetItemFishingRod()
     {
-        if(UserData.GetFlag("ItemMax")) {
+        if(FlagModel.GetFlag(FlagModel.Key.ItemMax)) {
             gameManager.IsItemMax();
         }else{
             gameManager.GetItem(9,true);
@@ -150,7 +150,7 @@ public class Room6Controller : LayoutController
     // アイテムを取得する（Jewel）
     void GetItemJewel()
     {
-        if(UserData.GetFlag("ItemMax")) {
+        if(FlagModel.GetFlag(FlagModel.Key.ItemMax)) {
             gameManager.IsItemMax();
         }else{
             gameManager.GetItem(15,true);

@@ -264,7 +264,7 @@ public class Room7Controller : LayoutController
 
     private void GetItemNut()
     {
-        if (UserData.GetFlag("ItemMax"))
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;
@@ -354,7 +354,7 @@ public class Room7Controller : LayoutController
     
     private void GetItemLog()
     {
-        if (UserData.GetFlag("ItemMax"))
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;
@@ -425,7 +425,7 @@ public class Room7Controller : LayoutController
     {
         // When the inventory is full, the basket is not given and GetItemKago stays false.
         // ChildFace also remains shown, and no later call retries this.
-        if (UserData.GetFlag("ItemMax"))
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;

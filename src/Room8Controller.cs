@@ -330,7 +330,7 @@ public class Room8Controller : LayoutController
     //ボタンを獲得
     private void GetItemButton()
     {
-        if (UserData.GetFlag("ItemMax"))
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {
             gameManager.IsItemMax();
             return;

@@ -156,7 +156,7 @@ public class Room9Controller : LayoutController {
     void GetItemPachinko() {
         
         // When the inventory is full, no item or flag is given, so the prop stays clickable.
-        if (UserData.GetFlag("ItemMax")) {
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax)) {
             gameManager.IsItemMax();
             return;
         }
@@ -215,7 +215,7 @@ public class Room9Controller : LayoutController {
 
     void GetItemSledBreak() {
 
-        if (UserData.GetFlag("ItemMax")) {
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax)) {
             gameManager.IsItemMax();
             return;
         }
@@ -279,7 +279,7 @@ public class Room9Controller : LayoutController {
     /// </summary>
     void GetItemCheese() {
 
-        if (UserData.GetFlag("ItemMax")) {
+        if (FlagModel.GetFlag(FlagModel.Key.ItemMax)) {
             gameManager.IsItemMax();
             return;
         }

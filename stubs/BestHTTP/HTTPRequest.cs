@@ -1,6 +1,9 @@
 // Stand-in for the BestHTTP library's HTTPRequest and HTTPResponse: a GET handed on to
 // System.Net.Http, its finished callback delivered on the engine's main loop (a hidden lasting
 // object whose Update empties a queue; made again if it was destroyed).
+// No outside address is ever reached: the setting GAME_HTTP_SERVER (e.g. http://127.0.0.1:8080)
+// takes the place of the scheme, host and port (path and query kept); without it a request fails
+// at once with State Error, as on a device with no network.
 // Compiled with src/ (src/Game.csproj), since it uses HTTPRequestStates and
 // OnRequestFinishedDelegate from src/BestHTTP.
 using System;
@@ -37,6 +40,15 @@ namespace BestHTTP
         {
             State = HTTPRequestStates.Queued;
             HTTPUpdateDelegator loop = HTTPUpdateDelegator.Current();
+            string server = Environment.GetEnvironmentVariable("GAME_HTTP_SERVER");
+            if (string.IsNullOrEmpty(server))
+            {
+                Exception = new HttpRequestException("No network (GAME_HTTP_SERVER is not set)");
+                State = HTTPRequestStates.Error;
+                loop.Enqueue(() => { if (callback != null) callback(this, null); });
+                return;
+            }
+            Uri target = new Uri(new Uri(server), uri.PathAndQuery);
             Task.Run(async () =>
             {
                 HTTPResponse response = null;
@@ -47,7 +59,7 @@ namespace BestHTTP
                     try
                     {
                         State = HTTPRequestStates.Processing;
-                        using (HttpResponseMessage msg = await client.GetAsync(uri, timeout.Token))
+                        using (HttpResponseMessage msg = await client.GetAsync(target, timeout.Token))
                         {
                             byte[] data = await msg.Content.ReadAsByteArrayAsync(timeout.Token);
                             response = new HTTPResponse((int)msg.StatusCode, data);

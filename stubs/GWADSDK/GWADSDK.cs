@@ -3,6 +3,7 @@
 // it, as the native side does, it tells the game by name (UnitySendMessage): SEND_GAME_PAUSE /
 // SEND_GAME_LIVE to the ad manager's object that holds GameworksGWADSDKAndroid, and the ad events
 // to the "VideoScript" object. The first frame after the call opens the ad, the next closes it.
+// With no network (internetReachability) no ad loads: the fail callback comes on the next frame.
 using System;
 using UnityEngine;
 
@@ -40,18 +41,23 @@ public class GWADSDK
     {
         Debug.Log("[GWADSDK] interstitial");
         Show(new[] { "InterstitialAdOpenedEvent", "InterstitialAdShowSucceededEvent" },
-            new[] { "InterstitialAdClosedEvent" }, successCallback);
+            new[] { "InterstitialAdClosedEvent" }, successCallback, failCallback);
     }
 
     public void ShowVideoAd(Action successCallback, Action failCallback)
     {
         Debug.Log("[GWADSDK] video");
         Show(new[] { "RewardedVideoAdOpenedEvent", "RewardedVideoAdStartedEvent" },
-            new[] { "RewardedVideoAdEndedEvent", "RewardedVideoAdClosedEvent" }, successCallback);
+            new[] { "RewardedVideoAdEndedEvent", "RewardedVideoAdClosedEvent" }, successCallback, failCallback);
     }
 
-    static void Show(string[] openEvents, string[] closeEvents, Action successCallback)
+    static void Show(string[] openEvents, string[] closeEvents, Action successCallback, Action failCallback)
     {
+        if (Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            AndroidMessageLoop.Post(() => { if (failCallback != null) failCallback(); });
+            return;
+        }
         AndroidMessageLoop.Post(() =>
         {
             AndroidMessageLoop.Deliver(GameReceiver, "SEND_GAME_PAUSE", "");

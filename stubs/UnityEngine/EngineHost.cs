@@ -66,6 +66,26 @@ namespace UnityEngine
             while (Time.unscaledTime < end) Frame(1f / 60f);
         }
 
+        internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+        /// <summary>
+        /// Gives the prefab at a Resources path what the engine asset holds (as the host does for
+        /// prefabs whose components the code needs): go, built inactive, becomes its template.
+        /// </summary>
+        public static void Prefab(string path, GameObject go)
+        {
+            Suspend(go);
+            go.activeSelfField = true;
+            prefabs[path] = go;
+        }
+
+        static void Suspend(GameObject go)
+        {
+            go.suspended = true;
+            objects.Remove(go);
+            foreach (Transform t in go.transform.children) Suspend(t.gameObject);
+        }
+
         public static void Pause(bool paused) { foreach (MonoBehaviour b in Behaviours()) if (b.awoken) Call(b, "OnApplicationPause", paused); }
         public static void Focus(bool focused) { foreach (MonoBehaviour b in Behaviours()) if (b.awoken) Call(b, "OnApplicationFocus", focused); }
         public static void Quit()
@@ -85,6 +105,7 @@ namespace UnityEngine
             pendingDestroy.Clear();
             coroutines.Clear();
             invokes.Clear();
+            prefabs.Clear();
             pendingScene = null;
             sceneName = "";
             QuitRequested = false;

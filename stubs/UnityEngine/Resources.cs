@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources. Prefabs, sprites and sounds are engine assets that are
-// not here: a prefab path gives a blank placeholder GameObject named after the path's last part;
-// sprites and clips give none. A ScriptableObject is filled from Resources/<path>.json if it ships.
+// not here: a prefab path gives a blank placeholder GameObject named after the path's last part
+// (or what a host gave it with EngineHost.Prefab); sprites and clips give none. A ScriptableObject
+// is filled from Resources/<path>.json if it ships.
 using System;
 using System.IO;
 using Newtonsoft.Json;
@@ -14,6 +15,8 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             string last = path.Substring(path.LastIndexOf('/') + 1);
+            if (EngineHost.prefabs.TryGetValue(path, out GameObject given) && given is T) return (T)(Object)given;
+            if (given != null && typeof(Component).IsAssignableFrom(typeof(T))) return (T)(Object)given.GetComponent(typeof(T));
             if (typeof(T) == typeof(GameObject) || typeof(T) == typeof(Object)) return (T)(Object)new GameObject(last, true);
             if (typeof(Component).IsAssignableFrom(typeof(T)))
                 return (T)(Object)new GameObject(last, true).AddComponent(typeof(T));

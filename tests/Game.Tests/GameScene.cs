@@ -33,6 +33,9 @@ public static class GameScene
             else if ((v is IList || v is IDictionary) && ((ICollection)v).Count == 0) v = Activator.CreateInstance(v.GetType());
             p.Key.SetValue(null, v);
         }
+        // the event bus is a plain singleton: a new app run starts with no subscribers
+        typeof(com.norriria.gameworks.Singleton<com.norriria.gameworks.GameEventMgr>)
+            .GetField("s_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
     }
 
     /// <summary>The lasting blackout object Initializer makes from its prefab.</summary>

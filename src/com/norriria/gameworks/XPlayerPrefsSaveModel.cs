@@ -317,6 +317,7 @@ namespace com.norriria.gameworks
 
         public void RemoveKey(string key)
         {
+            isChanged = true;
             if (boolPool.ContainsKey(key))
                 boolPool.Remove(key);
             if (strPool.ContainsKey(key))
@@ -333,6 +334,7 @@ namespace com.norriria.gameworks
 
         public void DeleteAll()
         {
+            isChanged = true;
             boolPool.Clear();
             strPool.Clear();
             intPool.Clear();
