@@ -14,6 +14,20 @@ public class AdController : MonoBehaviour
     /// </summary>
     public static bool watchMovie = false;
 
+    /// <summary>
+    /// Each time the app goes to the background counts as a pause; GameManager shows an
+    /// interstitial on return once three are counted (screens reached through an ad, and a banner
+    /// click, take theirs back off).
+    /// </summary>
+    void OnApplicationPause(bool pause)
+    {
+        if (pause)
+        {
+            UserData.SetInt("PausedCount", UserData.GetInt("PausedCount") + 1);
+            UserData.SetFlag("pause", true);
+        }
+    }
+
     public static void ShowInterstitial()
     {
         SingletonMono<GameAdManager>.Instance.ShowInterstitial();

@@ -280,6 +280,7 @@ public class UserData : MonoBehaviour {
 		for(int i = 1; i <= 6; ++i){    
 			SetItemNumber (i, 0);
 		}
+		SetInt("ItemCount", 0);
 		ResetSnowmanQuestAnswer(3);
 		ResetWoodBoxQuestAnswer(4);
 		ResetPadlockQuestAnswer(4);

@@ -50,7 +50,7 @@ public class DetailTests1 : GameTest
     void Select(int item)
     {
         gm.GetItem(item, false);
-        gm.itemButton[Enumerable.Range(1, 6).First(i => UserData.GetItemNumber(i) == item)].onClick.Invoke();
+        GameScene.Tap(gm.itemButton[Enumerable.Range(1, 6).First(i => UserData.GetItemNumber(i) == item)].gameObject, 1);
         Assert.Equal(item, UserData.selectedItem);
     }
     static bool Has(int item) => Enumerable.Range(1, 6).Any(i => UserData.GetItemNumber(i) == item);

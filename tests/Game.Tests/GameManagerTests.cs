@@ -27,7 +27,8 @@ public class GameManagerTests : GameTest
         foreach (var (stage, room) in new[] { (1, 2), (3, 4), (6, 8) })
         {
             EngineHost.Reset();
-            GameManager gm = GameScene.Game(stage);
+            GameManager gm = GameScene.Game(stage, stage != 1);   // the tutorial until it is done
+            Assert.Equal(stage == 1, In(gm.popup, "Popup_Tutorial1(Clone)") != null);
             Assert.Equal(room, UserData.nowRoomNumber);
             Assert.NotNull(In(gm.room, "Room" + room + "(Clone)"));
         }
@@ -171,6 +172,19 @@ public class GameManagerTests : GameTest
     }
 
     [Fact]
+    public void NewStageBagCountsFromEmpty()
+    {
+        GameManager gm = GameScene.Game(1);
+        gm.GetItem(1, false);
+        FlagModel.AllDelete();   // a stage started again from the stage list
+        UserData.Initialization();
+        foreach (int item in new[] { 2, 3, 4, 5, 6 }) gm.GetItem(item, false);
+        Assert.False(FlagModel.GetFlag(FlagModel.Key.ItemMax));
+        gm.GetItem(7, false);
+        Assert.True(FlagModel.GetFlag(FlagModel.Key.ItemMax));
+    }
+
+    [Fact]
     public void TapTextAdvancesAndGivesTheBait()
     {
         GameManager gm = GameScene.Game(3);
@@ -265,14 +279,15 @@ public class GameManagerTests : GameTest
             Assert.Equal(0, UserData.GetInt("showHintCount"));
             Assert.Equal(1, Count(log, "[GWADSDK] interstitial"));
 
-            UserData.SetInt("PausedCount", 2);
-            UserData.SetFlag("pause");
-            EngineHost.RunFrames(3);
-            Assert.False(UserData.GetFlag("pause"));
-            Assert.Equal(1, Count(log, "[GWADSDK] interstitial"));
-            UserData.SetInt("PausedCount", 3);
-            UserData.SetFlag("pause");
-            EngineHost.RunFrames(3);
+            new GameObject("AdController").AddComponent<AdController>();
+            for (int i = 1; i <= 3; i++)
+            {
+                EngineHost.Pause(true);
+                EngineHost.Pause(false);
+                EngineHost.RunFrames(3);
+                Assert.False(UserData.GetFlag("pause"));
+                Assert.Equal(i < 3 ? 1 : 2, Count(log, "[GWADSDK] interstitial"));
+            }
             Assert.Equal(0, UserData.GetInt("PausedCount"));
             Assert.Equal(2, Count(log, "[GWADSDK] interstitial"));
             Assert.Equal(2, Count(log, "Tester インステ表示"));

@@ -40,6 +40,14 @@ public class RoomTests1 : GameTest
         GameScene.Tap(O(name), frames);
     }
 
+    /// <summary>The close-up closed: the room built again, once the blackout is over.</summary>
+    void Close<T>(string[] hidden) where T : Component
+    {
+        gm.HideDetail();
+        room = GameScene.Place<T>(gm.room, hidden);
+        EngineHost.RunFrames(20);
+    }
+
     bool Detail(string name) { return gm.detail.transform.Find("Detail_" + name + "(Clone)") != null; }
     bool Held(int item) { return Enumerable.Range(1, 6).Any(i => UserData.GetItemNumber(i) == item); }
     bool Text() { bool t = gm.GO["TextArea"].activeSelf; gm.HideTapText(); return t; }
@@ -61,8 +69,7 @@ public class RoomTests1 : GameTest
         Assert.False(UserData.isAnimation);
         Tap("StumpCollider");
         Assert.True(Detail("Stump"));
-        gm.HideDetail();   // the room is built again from its saved flags
-        room = GameScene.Place<Room1Controller>(gm.room, Hidden1);
+        Close<Room1Controller>(Hidden1);   // the room is built again from its saved flags
         Assert.True(Shown("DeadTree2"));
         Assert.False(O("DeadTree1").activeSelf);
     }
@@ -121,7 +128,12 @@ public class RoomTests1 : GameTest
     [Fact]
     public void Room3ShovelBossWalkAndHoleClearStage1()
     {
-        Enter<Room3Controller>(1, 3, Hidden3, FlagModel.Key.SnowmanQuestClear);
+        Enter<Room3Controller>(1, 3, Hidden3);
+        Assert.True(Shown("SnowDrop", "Quest1", "Shovel1"));
+        Tap("Quest1");
+        Assert.True(Detail("SnowmanQuest"));
+        FlagModel.SetFlag(FlagModel.Key.SnowmanQuestClear, true);   // as the solved close-up does
+        Close<Room3Controller>(Hidden3);
         Assert.True(Shown("Shovel2", "Quest2", "ShovelHole"));
         Assert.False(O("Quest1").activeSelf);
         Tap("Shovel2");
@@ -147,6 +159,12 @@ public class RoomTests1 : GameTest
     {
         Enter<Room3Controller>(3, 3, Hidden3);
         Assert.True(Shown("Scarf", "Quest2", "ShovelHole"));
+        for (int i = 1; i <= 6; i++) gm.GetItem(i, false);
+        Tap("Scarf");   // a full bag takes nothing
+        Assert.NotNull(gm.popup.transform.Find("Popup_ItemMax(Clone)"));
+        Assert.True(Shown("Scarf"));
+        gm.LostItem(6);
+        gm.HidePopup();
         Tap("Scarf");
         Assert.True(Held(6) && Flag(FlagModel.Key.GetItemScarf));
         Assert.False(O("Scarf").activeSelf);
