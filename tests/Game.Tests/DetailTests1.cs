@@ -28,16 +28,7 @@ public class DetailTests1 : GameTest
         if (gm == null) gm = GameScene.Game(stage);
         UserData.nowStageNumber = stage; UserData.nowRoomNumber = room;
         gm.ShowDetail(name);
-        Transform p = null;
-        for (int i = 0; i < 60 && (p == null || p.GetComponent<LayoutController>() != null); i++)
-        {
-            EngineHost.Frame();
-            p = gm.detail.transform.childCount > 0 ? gm.detail.transform.GetChild(gm.detail.transform.childCount - 1) : null;
-        }
-        foreach (string n in (shown ?? new string[0]).Concat(hidden).Except(GameScene.NamesUsedBy(typeof(T))))
-            GameScene.Child(p.gameObject, n, !hidden.Contains(n));
-        d = GameScene.Place<T>(gm.detail, hidden);
-        EngineHost.RunFrames(20);
+        d = GameScene.Place<T>(gm.detail, hidden, (shown ?? new string[0]).Concat(hidden).ToArray());
     }
     GameObject O(string n) => d.transform.Find(n).gameObject;
     bool On(string n) => O(n).activeSelf;

@@ -23,16 +23,10 @@ public class DetailTests2 : GameTest
         return Put<T>(extra, hidden);
     }
 
-    // As GameScene.Place, then waits out the blackout (taps during it are not taken).
     T Put<T>(string extra = "", string hidden = "") where T : Component
     {
-        string[] hide = hidden.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        Func<GameObject> ph = () => gm.detail.transform.Cast<Transform>().Select(t => t.gameObject)
-            .LastOrDefault(g => g != null && g.GetComponent<LayoutController>() == null);
-        for (int i = 0; i < 120 && ph() == null; i++) EngineHost.Frame();
-        foreach (string n in extra.Split(' ', StringSplitOptions.RemoveEmptyEntries)) GameScene.Child(ph(), n, !hide.Contains(n));
-        T d = GameScene.Layout<T>(ph(), hide);
-        for (int i = 0; i < 60 && (i < 2 || BlackOutController.isBlackOuting); i++) EngineHost.Frame();
+        T d = GameScene.Place<T>(gm.detail, hidden.Split(' ', StringSplitOptions.RemoveEmptyEntries),
+            extra.Split(' ', StringSplitOptions.RemoveEmptyEntries));
         Assert.True(UserData.isDetail);
         return d;
     }

@@ -108,14 +108,33 @@ public static class GameScene
 
     /// <summary>
     /// Puts layout script T on the prefab placeholder that the game last instantiated under parent
-    /// (running frames until it is there, e.g. after a blackout), then runs its OnActiveLayout.
+    /// (running frames until it is there and any blackout is over: taps are not taken during one),
+    /// then runs its OnActiveLayout.
     /// </summary>
     public static T Place<T>(GameObject parent, params string[] hidden) where T : Component
     {
-        for (int i = 0; i < 120 && Placeholder(parent) == null; i++) EngineHost.Frame();
-        T layout = Layout<T>(Placeholder(parent), hidden);
+        return Place<T>(parent, hidden, new string[0]);
+    }
+
+    /// <summary>As Place, the prefab also holding built, the children the code names by number ("Panel" + i).</summary>
+    public static T Place<T>(GameObject parent, string[] hidden, string[] built) where T : Component
+    {
+        for (int i = 0; i < 120 && (Placeholder(parent) == null || BlackOutController.isBlackOuting); i++) EngineHost.Frame();
+        GameObject root = Placeholder(parent);
+        foreach (string n in built.Except(NamesUsedBy(typeof(T)))) Child(root, n, !hidden.Contains(n));
+        T layout = Layout<T>(root, hidden);
         EngineHost.RunFrames(2);
         return layout;
+    }
+
+    /// <summary>What the game logged while a ran.</summary>
+    public static string Logged(Action a)
+    {
+        TextWriter old = Console.Out;
+        var w = new StringWriter();
+        Console.SetOut(w);
+        try { a(); } finally { Console.SetOut(old); }
+        return w.ToString();
     }
 
     static GameObject Placeholder(GameObject parent)

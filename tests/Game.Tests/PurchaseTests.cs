@@ -171,13 +171,9 @@ public class PurchaseTests : GameTest
         tap("ButtonDeletePrefs", "");
         Assert.Equal("CNY228", nonConsumable.text);
         Assert.Equal("", XPlayerPrefs.GetString("test"));
-        var log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try { tap("ButtonShare", ""); }
-        finally { Console.SetOut(console); }
+        string log = GameScene.Logged(() => tap("ButtonShare", ""));
         string shot = Application.persistentDataPath + "/datas/screencapture.jpg";
         Assert.True(File.Exists(shot));
-        Assert.Contains("share: 游戏标题 | 微博内容 | " + GameConsts.GAME_INFO_URL + " | " + shot, log.ToString());
+        Assert.Contains("share: 游戏标题 | 微博内容 | " + GameConsts.GAME_INFO_URL + " | " + shot, log);
     }
 }

@@ -40,12 +40,11 @@ public class RoomTests1 : GameTest
         GameScene.Tap(O(name), frames);
     }
 
-    /// <summary>The close-up closed: the room built again, once the blackout is over.</summary>
+    /// <summary>The close-up closed: the room built again.</summary>
     void Close<T>(string[] hidden) where T : Component
     {
         gm.HideDetail();
         room = GameScene.Place<T>(gm.room, hidden);
-        EngineHost.RunFrames(20);
     }
 
     bool Detail(string name) { return gm.detail.transform.Find("Detail_" + name + "(Clone)") != null; }

@@ -22,12 +22,7 @@ public class RoomTests2 : GameTest
     // The room prefab the game instantiated last, holding extra (names built in code) and hidden.
     void Room<T>(string hidden, string extra = "") where T : Component
     {
-        Func<GameObject> last = () => gm.room.transform.Cast<Transform>().Select(t => t.gameObject).LastOrDefault(g =>
-            g != null && g.name == "Room" + UserData.nowRoomNumber + "(Clone)" && g.GetComponent<LayoutController>() == null);
-        for (int i = 0; i < 120 && last() == null; i++) EngineHost.Frame();
-        foreach (string n in extra.Split(' ', StringSplitOptions.RemoveEmptyEntries)) GameScene.Child(last(), n);
-        r = GameScene.Place<T>(gm.room, hidden.Split(' ')).gameObject;
-        for (int i = 0; i < 60 && BlackOutController.isBlackOuting; i++) EngineHost.Frame();
+        r = GameScene.Place<T>(gm.room, hidden.Split(' '), extra.Split(' ', StringSplitOptions.RemoveEmptyEntries)).gameObject;
     }
 
     GameObject O(string n) => r.transform.Find(n).gameObject;

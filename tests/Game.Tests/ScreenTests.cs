@@ -22,13 +22,7 @@ public class ScreenTests : GameTest
     static string Scene() { return SceneManager.GetActiveScene().name; }
     static bool Playing(string path) { return GameObject.Find("Sound").transform.Find(path).GetComponent<AudioSource>().isPlaying; }
 
-    static string Logged(Action a)
-    {
-        var w = new StringWriter(); var old = Console.Out;
-        Console.SetOut(w);
-        try { a(); } finally { Console.SetOut(old); }
-        return w.ToString();
-    }
+    static string Logged(Action a) => GameScene.Logged(a);
 
     // The popup's OK plays the video; the ad SDK reports it watched on later frames.
     static void WatchVideo()

@@ -11,11 +11,7 @@ public class TitleTests : GameTest
 {
     static string[] Logged(Action a)
     {
-        TextWriter old = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { a(); } finally { Console.SetOut(old); }
-        return w.ToString().Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+        return GameScene.Logged(a).Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
     }
 
     static string Scene() { return SceneManager.GetActiveScene().name; }

@@ -16,13 +16,7 @@ public class WidgetTests : GameTest
         EngineHost.RunFrames(20);
     }
 
-    static string Logged(Action a)
-    {
-        var w = new StringWriter(); var old = Console.Out;
-        Console.SetOut(w);
-        try { a(); } finally { Console.SetOut(old); }
-        return w.ToString();
-    }
+    static string Logged(Action a) => GameScene.Logged(a);
 
     // As a prefab holds it: the fields are set before the component wakes.
     static GameObject Button(int type)
