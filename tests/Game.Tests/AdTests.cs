@@ -236,7 +236,7 @@ public class AdTests : LogTest
     }
 
     [Fact]
-    public void HouseAdPanelClosesAtOnceOfflineOrTurnedOffAndParsesHtml()
+    public void HouseAdPanelClosesOfflineOnServerErrorOrTurnedOffAndParsesHtml()
     {
         Panel();
         int closed = 0;
@@ -244,13 +244,18 @@ public class AdTests : LogTest
         EngineHost.RunFrames(2);
         Assert.Equal(1, closed);
         Assert.Null(GameObject.Find("WebviewPanel_portrait(Clone)"));
+        Serve("/page", "<html></html>");                 // the server is up; /ads/ answers 404
+        SimpleWebview.ShowWebviewInformation(GameConsts.BUNDLE_ID, "dornerex", RuntimePlatform.Android, () => closed++);
+        Until(() => closed == 2);
+        EngineHost.RunFrames(1);
+        Assert.Null(GameObject.Find("WebviewPanel_portrait(Clone)"));
 
         string dir = Path.Combine(PersistentDir, "assets");
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, "welletec_game_ad.json"), "{\"IsShowable\":false}");
         Environment.SetEnvironmentVariable("GAME_STREAMING_ASSETS_PATH", dir);
         SimpleWebview.ShowWebviewInformation(GameConsts.BUNDLE_ID, "dornerex", RuntimePlatform.Android, () => closed++);
-        Assert.Equal(2, closed);
+        Assert.Equal(3, closed);
         Assert.Null(GameObject.Find("WebviewPanel_portrait(Clone)"));
 
         Type parser = typeof(SimpleWebview).Assembly.GetType("com.norriria.gameworks.webview.WelletecAdMsgParser");

@@ -99,6 +99,18 @@ public class PurchaseTests : GameTest
     }
 
     [Fact]
+    public void SecondPurchaseUnderWayLeavesTheFirstItsOwnAnswer()
+    {
+        InitStore();
+        var got = new List<string>();
+        GameIAPManager.BuyItem(GameProducts.ITEM120, s => got.Add(s), e => got.Add(e));
+        GameIAPManager.BuyItem(GameProducts.ITEM2400, s => got.Add(s), e => got.Add(e));
+        UntilBridgeAsked();
+        Native("OnProcessPurchaseCallback", GameProducts.ITEM120 + ",9000,order1");
+        Assert.Equal(new[] { GameProducts.ITEM120 }, got);
+    }
+
+    [Fact]
     public void PCStubAndFakeStoreDialog()
     {
         var stub = GameworkPaymentPCStubMgr.Instance;

@@ -208,6 +208,7 @@ namespace com.norriria.gameworks
         /// <param name="options"></param>
         public void BuyConsumable(GameStorePurchaserOptions options)
         {
+            if (isPurchasing) { return; }
             consumableDelegate = options.consumableDelegate;
             nonconsumableDelegate = options.nonconsumableDelegate;
             failDelegate = options.failDelegate;
@@ -228,7 +229,6 @@ namespace com.norriria.gameworks
 
         private void BuyProduct(string curProductID)
         {
-            if (isPurchasing) { return; }
             isPurchasing = true;
             //-----------------不在安卓上-----------
             if (Application.platform != RuntimePlatform.Android)

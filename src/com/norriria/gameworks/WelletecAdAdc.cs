@@ -40,8 +40,8 @@ namespace com.norriria.gameworks
         }
 
         /// <summary>
-        /// onSuccess gets the body only when it starts with '{' and ends with '}' after trimming. A
-        /// non-success status gives no callback at all.
+        /// onSuccess gets the body only when it starts with '{' and ends with '}' after trimming; a
+        /// non-success status goes to onFail.
         /// </summary>
         public static void HTTPReqJson(string uri, Action<string> onSuccess, Action<string> onFail) {
             var request = new HTTPRequest(new Uri(uri), (req, resp) =>
@@ -62,6 +62,8 @@ namespace com.norriria.gameworks
                         } else {
                             onFail("not a valid json");
                         }
+                    } else {
+                        onFail("status " + resp.StatusCode);
                     }
                     break;
                 case HTTPRequestStates.Error:
