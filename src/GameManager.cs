@@ -45,6 +45,8 @@ public class GameManager : LayoutController
     public override IEnumerator OnActiveLayout()
     {
         UserData.SetFlag("GameStart",true);
+        // A new game screen has no popup open, whatever the last one left.
+        UserData.showPopup = false;
         Sound.StopAllSound();
         Sound.PlayBGM("game");
 		ObjectController.GetAllGameObject(GameObject.Find("CanvasUI"));

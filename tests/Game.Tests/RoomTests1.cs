@@ -9,16 +9,16 @@ public class RoomTests1 : GameTest
     Component room;
 
     // The objects each prefab holds hidden (the ones the stage and flags show).
-    static readonly string[] Hidden1 = { "Boss2", "Boss3", "DeadTree1", "DeadTree2", "LakeHole1", "LakeHole2",
+    internal static readonly string[] Hidden1 = { "Boss2", "Boss3", "DeadTree1", "DeadTree2", "LakeHole1", "LakeHole2",
         "Snowman2", "Snowman3", "Snowman4", "Stump1", "Stump2" };
-    static readonly string[] Hidden2 = { "Bag1", "Bag2", "Boss2", "Boss3", "Cat", "Dirt", "Shovel", "SnowDrop",
+    internal static readonly string[] Hidden2 = { "Bag1", "Bag2", "Boss2", "Boss3", "Cat", "Dirt", "Shovel", "SnowDrop",
         "SnowMt1", "SnowMt2", "Stock" };
-    static readonly string[] Hidden3 = { "Boss", "BossCatFukidashi", "Quest1", "Quest2", "Scarf", "Shovel1",
+    internal static readonly string[] Hidden3 = { "Boss", "BossCatFukidashi", "Quest1", "Quest2", "Scarf", "Shovel1",
         "Shovel2", "ShovelHole", "SnowDrop" };
-    static readonly string[] Hidden4 = { "BonfireAfter", "Boss1", "Boss2", "Cat1", "Cat2", "Cat2Face1", "Cat2Face2",
+    internal static readonly string[] Hidden4 = { "BonfireAfter", "Boss1", "Boss2", "Cat1", "Cat2", "Cat2Face1", "Cat2Face2",
         "Face1", "Face2", "Fire", "Fish1", "Fish2", "HoleShine", "StatueQuest1", "StatueQuest2", "Wood",
         "WoodBoxQuest1", "WoodBoxQuest2", "WoodBoxQuest3" };
-    static readonly string[] Hidden5 = { "Cat", "DoorJewel" };
+    internal static readonly string[] Hidden5 = { "Cat", "DoorJewel" };
 
     /// <summary>The game on stage, in roomNumber (kept as on a return from the hint screen).</summary>
     void Enter<T>(int stage, int roomNumber, string[] hidden, params FlagModel.Key[] flags) where T : Component

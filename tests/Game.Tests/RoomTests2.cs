@@ -34,10 +34,12 @@ public class RoomTests2 : GameTest
     string Text => gm.tapTextData.id;
     string Detail => gm.detail.transform.GetChild(gm.detail.transform.childCount - 1).name;
 
+    internal const string Hidden6 = "PadlockQuest1 PadlockQuest2 PadlockQuest3 Blanket Cat TreasureBox2 TreasureBox3";
+
     [Fact]
     public void Room6_BlanketRodPadlockAndTreasureBox()
     {
-        const string H = "PadlockQuest1 PadlockQuest2 PadlockQuest3 Blanket Cat TreasureBox2 TreasureBox3";
+        const string H = Hidden6;
         Enter<Room6Controller>(3, 6, H);
         Assert.True(On("PadlockQuest1") && On("Blanket") && On("Cat") && !On("PadlockQuest3"));
         Tap("Blanket");
