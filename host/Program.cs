@@ -31,19 +31,8 @@ public static class Program
                 Console.WriteLine("[host] the game asked to quit (scene \"" + SceneManager.GetActiveScene().name + "\"); stopping.");
                 return 0;
             }
-            if (SceneManager.GetActiveScene().name == "TitleScene")
-            {
-                // The title scene's objects: TitleManager with its sound toggle images and popup layer.
-                TitleManager title = new GameObject("TitleManager").AddComponent<TitleManager>();
-                title.soundON = new GameObject("soundON");
-                title.soundOFF = new GameObject("soundOFF");
-                title.popup = new GameObject("popup");
-                EngineHost.RunFrames(2);
-                Console.WriteLine("[host] title up: play count " + UserData.GetPlayCount() + ", OpenStage " + UserData.GetInt("OpenStage"));
-                return 0;
-            }
         }
-        Console.WriteLine("[host] the title scene was not reached.");
+        Console.WriteLine("[host] the game did not ask to quit.");
         return 1;
     }
 }

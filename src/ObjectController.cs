@@ -2,29 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Name table of the objects of a layout, as the layout controllers use it.
-///
-/// GetAllGameObject(root) makes a new table (so a table a caller kept is never changed by a later
-/// layout) holding every object under root, at any depth and active or not, keyed by its name;
-/// root itself is not in it. When two objects share a name, the first one met (parents before
-/// children, children in order) is kept.
-///
-/// HideDictionary rule: it hides the entries that were hidden when their object was first
-/// collected, i.e. the layout's own starting state from its prefab or scene, and leaves every
-/// other entry as it is. The callers show which objects start hidden and which start shown, and
-/// no rule on names or depth fits them all:
-/// - shown without ever being set active: ButtonBatsu (every close-up), ButtonOK, Panel*, Base,
-///   Corner*, *Collider, Ripple, CloseObject, SlideClose, Magnet1, Meat, Zipper1, FishingRod1,
-///   RoomName, HintMenu with its buttons, ButtonNext and the comic pages, the whole stage list
-///   of StageSelectManager (which names no object);
-/// - hidden until set active: OpenObject, SlideOpen, Magnet2, Zipper2/3, Hit, Snow0-4, Dirt*,
-///   MoldKey*, HintFirst/HintSecond/Answer, TextArea, the arrows, Item_n/ItemSelect_n;
-/// - the same name or the same place goes both ways: Egg starts hidden in DetailKago but shown in
-///   DetailRefrigerator; CloseObject/OpenObject and HintMenu/HintFirst are sibling containers;
-///   Zipper1 (shown) and Zipper2 (hidden) sit together in the bag.
-/// So each object's starting state is its prefab's (as Room2-Room11, which never call
-/// HideDictionary, need anyway), and HideDictionary puts a layout whose objects were changed
-/// back to hidden where it started hidden, before the caller shows what its stage and flags say.
+/// Name table of the objects of a layout. GetAllGameObject(root) makes a new table of every object
+/// under root (any depth, active or not; root left out), keyed by name (the first one met wins).
+/// HideDictionary hides the entries that were hidden when their object was first collected (the
+/// layout's starting state from its prefab or scene) and leaves the others as they are.
 /// </summary>
 public static class ObjectController
 {

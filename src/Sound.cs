@@ -51,8 +51,8 @@ public static class Sound
         seTF = new GameObject("SE").transform;
         seTF.SetParent(soundGO.transform, false);
         sources.Clear();
-        // The game's sounds follow the pause and live events (an ad on screen, the app in the
-        // background), as the sound object in the scene did.
+        // SoundPauseComponents pauses every source on the pause event (an ad on screen) and
+        // resumes it on the live event; each new source is added to it as it is made.
         soundGO.AddComponent<SoundPauseComponents>().CAudiosources = sources.ToArray();
     }
 

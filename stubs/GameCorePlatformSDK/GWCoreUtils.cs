@@ -80,8 +80,7 @@ namespace GameCorePlatformSDK.Business
 }
 
 /// <summary>
-/// Some game files call GWCoreUtils without importing GameCorePlatformSDK; the SDK offers the same
-/// utilities from the global namespace.
+/// Lets the game's files that call GWCoreUtils without importing GameCorePlatformSDK compile.
 /// </summary>
 public class GWCoreUtils : GameCorePlatformSDK.GWCoreUtils
 {

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -51,7 +50,6 @@ namespace UnityEngine
                 foreach (GameObject go in Objects())
                     if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
                 sceneName = scene;
-                SceneManager.RaiseLoaded(new Scene(scene));
             }
         }
 
@@ -69,7 +67,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
         /// <summary>
-        /// Gives the prefab at a Resources path what the engine asset holds (as the host does for
+        /// Gives the prefab at a Resources path what the engine asset holds (a test builds it for
         /// prefabs whose components the code needs): go, built inactive, becomes its template.
         /// </summary>
         public static void Prefab(string path, GameObject go)
@@ -166,7 +164,7 @@ namespace UnityEngine
                 objects.Remove(go);
                 return;
             }
-            if (obj is Transform) { Debug.LogError("Can't destroy Transform component of '" + obj.name + "'."); return; }
+            if (obj is Transform) { Debug.LogError("Destroy on the Transform of '" + obj.name + "' does nothing: a Transform goes only with its object."); return; }
             if (obj is Component comp)
             {
                 if (comp is Behaviour b)

@@ -94,7 +94,7 @@ namespace UnityEngine
                 }
             }
             if (!found)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                Debug.LogError("SendMessage: no component on '" + name + "' has a method " + methodName + ".");
         }
 
         public static GameObject Find(string name)

@@ -41,7 +41,7 @@ namespace UnityEngine
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go == null) return;
-            if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects."); return; }
+            if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad(" + go.name + ") does nothing: the object has a parent, and only top-level objects are kept."); return; }
             go.keepOnLoad = true;
         }
         public static Object FindObjectOfType(Type type)
@@ -54,13 +54,12 @@ namespace UnityEngine
             }
             return null;
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         // Instantiate: copies the GameObject with its children and components; serialized fields
         // (public or [SerializeField]) are copied and references into the copied hierarchy remapped.
         static Object Clone(Object original, Transform parent, bool worldPositionStays)
         {
-            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (IsNull(original)) throw new ArgumentException("Instantiate was given no object to copy.");
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(src, map);

@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine: Transform and RectTransform (parent, ordered children, Find,
 // positions, scale, rotation as Euler angles; world = parent world + local * parent scale).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal List<Transform> children = new List<Transform>();
         Transform parentField;
@@ -18,7 +17,6 @@ namespace UnityEngine
         public Transform parent { get { return parentField; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         internal Vector3 lossyScale
         {

@@ -51,7 +51,7 @@ namespace com.norriria.gameworks
 
         public void Subscribe(int key, GameEventHandler handler, TEventLayer.LayerEnum layer)
         {
-            if (handler == null || IndexOf(key, handler, layer) >= 0)
+            if (IndexOf(key, handler, layer) >= 0)
             {
                 return;
             }

@@ -21,10 +21,6 @@ namespace com.norriria.gameworks
 
         public static void ShowRateApp()
         {
-            if (rateUrl == null)
-            {
-                Init();
-            }
             Debug.Log("[GameworksAppRate] ShowRateApp");
             Application.OpenURL(rateUrl);
         }
