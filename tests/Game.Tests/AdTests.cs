@@ -14,32 +14,26 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The game's log captured; an ad server on 127.0.0.1 (GAME_HTTP_SERVER) once a test serves a path.</summary>
-public abstract class LogTest : GameTest
+/// <summary>No network settings left from before; an ad server on 127.0.0.1 (GAME_HTTP_SERVER) once a test serves a path.</summary>
+public abstract class NetworkTest : GameTest
 {
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter log = new StringWriter();
     readonly Dictionary<string, byte[]> served = new Dictionary<string, byte[]>();
     protected readonly List<string> Asked = new List<string>();
     HttpListener server;
 
-    protected LogTest()
+    protected NetworkTest()
     {
         foreach (string v in new[] { "GAME_HTTP_SERVER", "GAME_OFFLINE", "GAME_STREAMING_ASSETS_PATH" }) Environment.SetEnvironmentVariable(v, null);
-        Console.SetOut(TextWriter.Synchronized(log));
     }
 
     public override void Dispose()
     {
-        Console.SetOut(console);
-        Console.Write(Log);
         server?.Close();
         foreach (string v in new[] { "GAME_HTTP_SERVER", "GAME_OFFLINE", "GAME_STREAMING_ASSETS_PATH" }) Environment.SetEnvironmentVariable(v, null);
         base.Dispose();
     }
 
-    protected string Log { get { return log.ToString(); } }
-    protected int Count(string s) { return Log.Split(s).Length - 1; }
+    protected static int Count(string log, string s) { return log.Split(s).Length - 1; }
 
     protected void Serve(string path, string body) { Serve(path, Encoding.UTF8.GetBytes(body)); }
     protected void Serve(string path, byte[] body)
@@ -100,7 +94,7 @@ public abstract class LogTest : GameTest
     }
 }
 
-public class AdTests : LogTest
+public class AdTests : NetworkTest
 {
     static AudioSource Bgm(string name) { return GameObject.Find("Sound/BGM/" + name).GetComponent<AudioSource>(); }
 
@@ -108,40 +102,45 @@ public class AdTests : LogTest
     public void AdControllerShowsBannerInterstitialAndVideoThroughGwadsdk()
     {
         new GameObject("VideoScript").AddComponent<VideoScript>();
-        SingletonMono<GameAdManager>.Instance.Init();
-        Assert.IsType<GameworksGWADSDKAndroid>(SingletonMono<GameworksAdMgr>.Instance.GetRewardPlugin());
-        EngineHost.Frame();
-        Assert.Contains("[FetchAdConfig] ERROR Request Finished with Error! No network", Log);
+        string log = GameScene.Logged(() =>
+        {
+            SingletonMono<GameAdManager>.Instance.Init();
+            Assert.IsType<GameworksGWADSDKAndroid>(SingletonMono<GameworksAdMgr>.Instance.GetRewardPlugin());
+            EngineHost.Frame();
+            AdController.ShowBottomBanner();
+            AdController.HideBottomBanner();
+            SingletonMono<GameAdManager>.Instance.HideBannerForSeconds(2);
+            EngineHost.RunSeconds(2.5f);
+        });
+        Assert.Contains("[FetchAdConfig] ERROR Request Finished with Error! No network", log);
+        Assert.Contains("[TalkingData] event adevent banner {ad_banner_show_success=1}", log);
+        Assert.Equal(2, Count(log, "[GWADSDK] banner hidden"));
+        Assert.Equal(1, Count(log, "[GWADSDK] banner shown"));
+        log += GameScene.Logged(() => EngineHost.RunSeconds(1));
+        Assert.Equal(2, Count(log, "[GWADSDK] banner shown"));
 
-        AdController.ShowBottomBanner();
-        Assert.Contains("[TalkingData] event adevent banner {ad_banner_show_success=1}", Log);
-        AdController.HideBottomBanner();
-        SingletonMono<GameAdManager>.Instance.HideBannerForSeconds(2);
-        EngineHost.RunSeconds(2.5f);
-        Assert.Equal(2, Count("[GWADSDK] banner hidden"));
-        Assert.Equal(1, Count("[GWADSDK] banner shown"));
-        EngineHost.RunSeconds(1);
-        Assert.Equal(2, Count("[GWADSDK] banner shown"));
+        log += GameScene.Logged(() =>
+        {
+            Sound.PlayBGM("Title");
+            AdController.ShowInterstitial();
+            EngineHost.Frame();
+            Assert.False(Bgm("Title").isPlaying);
+            Assert.Equal(0f, Bgm("Title").pitch);
+            EngineHost.Frame();
+            Assert.True(Bgm("game").isPlaying);
+            Assert.Equal(1f, Bgm("Title").pitch);
 
-        Sound.PlayBGM("Title");
-        AdController.ShowInterstitial();
-        EngineHost.Frame();
-        Assert.False(Bgm("Title").isPlaying);
-        Assert.Equal(0f, Bgm("Title").pitch);
-        EngineHost.Frame();
-        Assert.True(Bgm("game").isPlaying);
-        Assert.Equal(1f, Bgm("Title").pitch);
-        Assert.Contains("[TalkingData] event adevent inst {ad_inst_show_success=1}", Log);
-
-        AdController.ShowMovieAd();
-        EngineHost.Frame();
-        Assert.Equal(0f, Bgm("game").pitch);
-        Assert.False(AdController.watchMovie);
-        EngineHost.Frame();
-        Assert.True(AdController.watchMovie);
-        Assert.Equal(1f, Bgm("game").pitch);
-        Assert.True(Bgm("game").isPlaying);
-        Assert.Contains("[TalkingData] event adevent video {ad_video_show_success=1}", Log);
+            AdController.ShowMovieAd();
+            EngineHost.Frame();
+            Assert.Equal(0f, Bgm("game").pitch);
+            Assert.False(AdController.watchMovie);
+            EngineHost.Frame();
+            Assert.True(AdController.watchMovie);
+            Assert.Equal(1f, Bgm("game").pitch);
+            Assert.True(Bgm("game").isPlaying);
+        });
+        Assert.Contains("[TalkingData] event adevent inst {ad_inst_show_success=1}", log);
+        Assert.Contains("[TalkingData] event adevent video {ad_video_show_success=1}", log);
 
         UserData.SetInt("PausedCount", 2);
         GameObject.Find("VideoScript").SendMessage("BannerAdClickedEvent");
@@ -152,32 +151,38 @@ public class AdTests : LogTest
     public void VideoFailsOfflineStubPlaysAndRemovedAdsStayOff()
     {
         GameAdManager ads = SingletonMono<GameAdManager>.Instance;
-        ads.Init();
-        Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
-        AdController.ShowMovieAd();
-        EngineHost.RunFrames(3);
-        Assert.False(AdController.watchMovie);
-        Assert.Contains("AdController: video ad not watched", Log);
-        Environment.SetEnvironmentVariable("GAME_OFFLINE", null);
+        string log = GameScene.Logged(() =>
+        {
+            ads.Init();
+            Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
+            AdController.ShowMovieAd();
+            EngineHost.RunFrames(3);
+            Assert.False(AdController.watchMovie);
+            Environment.SetEnvironmentVariable("GAME_OFFLINE", null);
 
-        GameworksAdMgr.GetConfig().AndroidVideoPlatform = ScriptableGWADConfig.E_AndroidAdPlatform.NONE;
-        AdController.ShowMovieAd();
-        Assert.True(AdController.watchMovie);
-        Assert.IsType<GameworksAdPCStub>(SingletonMono<GameworksAdMgr>.Instance.GetRewardPlugin());
+            GameworksAdMgr.GetConfig().AndroidVideoPlatform = ScriptableGWADConfig.E_AndroidAdPlatform.NONE;
+            AdController.ShowMovieAd();
+            Assert.True(AdController.watchMovie);
+            Assert.IsType<GameworksAdPCStub>(SingletonMono<GameworksAdMgr>.Instance.GetRewardPlugin());
 
-        AdController.watchMovie = false;
-        ads.SetAdRemove(true);
-        AdController.ShowBottomBanner();
-        AdController.ShowMovieAd();
-        Assert.True(AdController.watchMovie);
-        Assert.Equal(0, Count("banner shown"));
+            AdController.watchMovie = false;
+            ads.SetAdRemove(true);
+            AdController.ShowBottomBanner();
+            AdController.ShowMovieAd();
+            Assert.True(AdController.watchMovie);
+        });
+        Assert.Contains("AdController: video ad not watched", log);
+        Assert.Equal(0, Count(log, "banner shown"));
 
         EngineHost.Reset();
         GameScene.ResetStatics();
-        SingletonMono<GameAdManager>.Instance.Init();
-        AdController.ShowInterstitial();
-        Assert.Equal(1, Count("GameAdManager init"));
-        Assert.Contains("GameAdManager is not init, return", Log);
+        log += GameScene.Logged(() =>
+        {
+            SingletonMono<GameAdManager>.Instance.Init();
+            AdController.ShowInterstitial();
+        });
+        Assert.Equal(1, Count(log, "GameAdManager init"));
+        Assert.Contains("GameAdManager is not init, return", log);
         Assert.True(SingletonMono<GameAdManager>.Instance.IsAdRemoved());
     }
 
@@ -227,8 +232,7 @@ public class AdTests : LogTest
         Assert.Equal("[WebBtn]https://shop.example/a", tile.name);
         Assert.Equal(400f, tile.GetComponent<RectTransform>().sizeDelta.y);
         EngineHost.RunSeconds(0.5f);
-        GameScene.Tap(tile, 1);
-        Assert.Contains("OpenURL: https://shop.example/a", Log);
+        Assert.Contains("OpenURL: https://shop.example/a", GameScene.Logged(() => GameScene.Tap(tile, 1)));
         Assert.Equal(0, closed);
         EngineHost.RunSeconds(6);
         Assert.Equal(1, closed);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,11 +12,9 @@ public class DetailTests1 : GameTest
 {
     GameManager gm;
     Component d;
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter console = Console.Out;
 
-    public DetailTests1() { Console.SetOut(log); }
-    public override void Dispose() { Console.SetOut(console); base.Dispose(); }
+    /// <summary>Runs a; the game logs no exception meanwhile.</summary>
+    static void NoExceptionIn(Action a) { Assert.DoesNotContain("Exception:", GameScene.Logged(a)); }
 
     /// <summary>
     /// Opens Detail_name from room as the room does; the prefab also holds the objects the
@@ -25,14 +22,17 @@ public class DetailTests1 : GameTest
     /// </summary>
     void Open<T>(int stage, int room, string name, string[] shown, params string[] hidden) where T : Component
     {
-        if (gm == null) gm = GameScene.Game(stage);
-        UserData.nowStageNumber = stage; UserData.nowRoomNumber = room;
-        gm.ShowDetail(name);
-        d = GameScene.Place<T>(gm.detail, hidden, (shown ?? new string[0]).Concat(hidden).ToArray());
+        NoExceptionIn(() =>
+        {
+            if (gm == null) gm = GameScene.Game(stage);
+            UserData.nowStageNumber = stage; UserData.nowRoomNumber = room;
+            gm.ShowDetail(name);
+            d = GameScene.Place<T>(gm.detail, hidden, (shown ?? new string[0]).Concat(hidden).ToArray());
+        });
     }
     GameObject O(string n) => d.transform.Find(n).gameObject;
     bool On(string n) => O(n).activeSelf;
-    void Tap(string n, int times = 1) { for (int i = 0; i < times; i++) GameScene.Tap(O(n), 2); }
+    void Tap(string n, int times = 1) { NoExceptionIn(() => { for (int i = 0; i < times; i++) GameScene.Tap(O(n), 2); }); }
     static string[] N(string name, int count) => Enumerable.Range(1, count).Select(i => name + i).ToArray();
     static bool F(K k) => FlagModel.GetFlag(k);
     string Said => gm.GO["TextArea"].activeSelf ? gm.tapTextData.id : null;
@@ -40,30 +40,30 @@ public class DetailTests1 : GameTest
     /// <summary>The item goes into the bag and is selected by a tap on its slot.</summary>
     void Select(int item)
     {
-        gm.GetItem(item, false);
-        GameScene.Tap(gm.itemButton[Enumerable.Range(1, 6).First(i => UserData.GetItemNumber(i) == item)].gameObject, 1);
+        NoExceptionIn(() =>
+        {
+            gm.GetItem(item, false);
+            GameScene.Tap(gm.itemButton[Enumerable.Range(1, 6).First(i => UserData.GetItemNumber(i) == item)].gameObject, 1);
+        });
         Assert.Equal(item, UserData.selectedItem);
     }
-    static bool Has(int item) => Enumerable.Range(1, 6).Any(i => UserData.GetItemNumber(i) == item);
 
     /// <summary>The close-up now shown is Detail_name.</summary>
     void Shows(string name)
     {
-        EngineHost.RunFrames(40);
+        NoExceptionIn(() => EngineHost.RunFrames(40));
         Assert.Equal("Detail_" + name + "(Clone)", gm.detail.transform.GetChild(gm.detail.transform.childCount - 1).name);
-        Assert.DoesNotContain("Exception:", log.ToString());
     }
 
     /// <summary>button (the close button by default) returns to the room: close-up gone, room rebuilt.</summary>
     void Close(string button = "ButtonBatsu")
     {
         GameObject oldRoom = gm.room.transform.GetChild(0).gameObject;
-        GameScene.Tap(O(button), 60);
+        NoExceptionIn(() => GameScene.Tap(O(button), 60));
         Assert.Equal(0, gm.detail.transform.childCount);
         Assert.True(oldRoom == null);
         Assert.Equal("Room" + UserData.nowRoomNumber + "(Clone)", gm.room.transform.GetChild(0).name);
         Assert.False(UserData.isDetail);
-        Assert.DoesNotContain("Exception:", log.ToString());
     }
 
     [Fact]
@@ -92,7 +92,7 @@ public class DetailTests1 : GameTest
         Assert.False(F(K.UseItemJewel));
         Select(15);
         Tap("JewelHole");
-        Assert.True(F(K.UseItemJewel) && !Has(15) && On("Jewel") && !On("JewelHole"));
+        Assert.True(F(K.UseItemJewel) && !GameScene.InBag(15) && On("Jewel") && !On("JewelHole"));
         foreach (int b in new[] { 4, 1, 3, 1, 3, 3 }) Tap("Button" + b);
         Assert.Equal("QuestFailure", Said);
         foreach (int b in new[] { 4, 1, 3, 1, 3, 2 }) Tap("Button" + b);
@@ -109,14 +109,14 @@ public class DetailTests1 : GameTest
         Open<DetailDropObjectController>(2, 2, "DropObject", null, hidden);
         Assert.True(On("Stock") && !On("Bag"));
         Tap("Stock");
-        Assert.True(F(K.GetItemStock) && Has(2) && !On("Stock"));
+        Assert.True(F(K.GetItemStock) && GameScene.InBag(2) && !On("Stock"));
         Close();
         UserData.dropObjectName = "Bag";
         Open<DetailDropObjectController>(2, 2, "DropObject", null, hidden);
         Tap("Zipper1");
         Assert.True(F(K.OpenBag) && On("Zipper2") && !On("Zipper1"));
         Tap("Zipper2");
-        Assert.True(F(K.GetItemMatch) && Has(3) && On("Zipper3") && !On("Zipper2"));
+        Assert.True(F(K.GetItemMatch) && GameScene.InBag(3) && On("Zipper3") && !On("Zipper2"));
         Assert.Equal("GetItemMatch", Said);
         Close();
     }
@@ -129,7 +129,7 @@ public class DetailTests1 : GameTest
         Assert.False(F(K.UseItemEgg));
         Select(26);
         Tap("Base");
-        Assert.True(F(K.UseItemEgg) && !Has(26) && On("Egg"));
+        Assert.True(F(K.UseItemEgg) && !GameScene.InBag(26) && On("Egg"));
         Tap("Egg");
         Assert.Equal("EggCompleteBefore", Said);
         FlagModel.SetFlag(K.ShelfQuestClear, true);
@@ -137,7 +137,7 @@ public class DetailTests1 : GameTest
         Open<DetailKagoController>(6, 9, "Kago", null, "Egg");
         Assert.True(F(K.EggComplete));
         Tap("Egg");
-        Assert.True(F(K.GetItemHotEgg) && Has(29) && !On("Egg"));
+        Assert.True(F(K.GetItemHotEgg) && GameScene.InBag(29) && !On("Egg"));
         Close();
     }
 
@@ -154,11 +154,11 @@ public class DetailTests1 : GameTest
         Assert.Equal("UseItemFishingSetBefore", Said);
         Select(11);
         Tap("Ripple");
-        Assert.True(F(K.UseItemFishingSet) && !Has(11) && On("Fishing") && UserData.isAnimation);
+        Assert.True(F(K.UseItemFishingSet) && !GameScene.InBag(11) && On("Fishing") && UserData.isAnimation);
         EngineHost.RunSeconds(1.5f);
         Assert.True(On("Hit") && !On("FishingRod1") && !UserData.isAnimation);
         Tap("Fish");
-        Assert.True(F(K.GetItemFish) && Has(12) && !On("Fish"));
+        Assert.True(F(K.GetItemFish) && GameScene.InBag(12) && !On("Fish"));
         Close();
         Open<DetailLakeHoleController>(4, 1, "LakeHole", null, hidden);
         Assert.True(On("Key") && !On("MoldKey3"));
@@ -167,7 +167,7 @@ public class DetailTests1 : GameTest
         EngineHost.RunSeconds(2.5f);
         Assert.True(F(K.UseItemMoldKey) && On("MoldKey3") && !On("MoldKey2"));
         Tap("MoldKey3");
-        Assert.True(F(K.GetItemKey) && Has(14) && On("MoldKey4") && !On("MoldKey3"));
+        Assert.True(F(K.GetItemKey) && GameScene.InBag(14) && On("MoldKey4") && !On("MoldKey3"));
         Close();
     }
 
@@ -242,7 +242,7 @@ public class DetailTests1 : GameTest
         EngineHost.RunSeconds(2.1f);
         Assert.True(On("OpenObject") && !On("CloseObject"));
         Tap("Key");
-        Assert.True(F(K.GetItemKey2) && Has(20) && !On("Key"));
+        Assert.True(F(K.GetItemKey2) && GameScene.InBag(20) && !On("Key"));
         Close();
     }
 
@@ -252,12 +252,12 @@ public class DetailTests1 : GameTest
         Open<DetailPowerPlantController>(5, 8, "PowerPlant", null, "DoorButton", "OpenObject");
         for (int i = 0; i < 6; i++) gm.GetItem(2, false);
         Tap("Shovel");
-        Assert.False(F(K.GetItemShovel2) || Has(1));
+        Assert.False(F(K.GetItemShovel2) || GameScene.InBag(1));
         Assert.True(On("Shovel"));
         Assert.Equal("Popup_ItemMax(Clone)", gm.popup.transform.GetChild(0).name);
         gm.LostItem(2);
         Tap("Shovel");
-        Assert.True(F(K.GetItemShovel2) && Has(1) && !On("Shovel"));
+        Assert.True(F(K.GetItemShovel2) && GameScene.InBag(1) && !On("Shovel"));
         Assert.Equal("GetItemShovel2", Said);
         FlagModel.SetFlag(K.PowerPlantQuestClear, true);
         Close();
@@ -277,7 +277,7 @@ public class DetailTests1 : GameTest
         Assert.False(F(K.UseItemButton) || On("Gauge1_1"));
         Select(19);
         Tap("Button3");
-        Assert.True(F(K.UseItemButton) && !Has(19));
+        Assert.True(F(K.UseItemButton) && !GameScene.InBag(19));
         Tap("Button1", 4);
         Assert.True(UserData.GetPowerPlantQuestAnswer(1) == 0 && !On("Gauge1_1"));
         Tap("Button1", 3); Tap("Button2"); Tap("Button3", 2);
@@ -296,7 +296,7 @@ public class DetailTests1 : GameTest
     {
         Open<DetailRaccoonDogController>(7, 11, "RaccoonDog", null, "SlideOpen");
         Tap("Knit");
-        Assert.True(F(K.GetItemKnit) && Has(Const.ITEM_KNIT) && !On("Knit"));
+        Assert.True(F(K.GetItemKnit) && GameScene.InBag(Const.ITEM_KNIT) && !On("Knit"));
         FlagModel.SetFlag(K.RaccoonDogQuestClear, true);
         Close();
         Open<DetailRaccoonDogController>(7, 11, "RaccoonDog", null, "SlideOpen");

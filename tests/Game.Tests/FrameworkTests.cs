@@ -1,10 +1,9 @@
-using com.norriria.gameworks;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The game's framework classes (LayoutController, ClickEvent's pointer events, Sound, AdController).</summary>
+/// <summary>The game's framework classes (LayoutController, ClickEvent's pointer events, Sound).</summary>
 public class FrameworkTests : GameTest
 {
     internal static TitleManager Title()
@@ -70,30 +69,5 @@ public class FrameworkTests : GameTest
         EngineHost.RunFrames(40);
         GameScene.Tap(door, 0);
         Assert.Equal(3, doors);
-    }
-
-    [Fact]
-    public void SoundToggleSurvivesARestart()
-    {
-        TitleManager t = Title();
-        t.SoundSwitchChange();
-        Assert.False(Sound.isEnable);
-        Assert.True(Bgm("Title").mute);
-
-        EngineHost.Reset();                              // a new app run on the same saves
-        GameScene.ResetStatics();
-        t = Title();
-        Assert.False(Sound.isEnable);
-        Assert.True(t.soundOFF.activeSelf && !t.soundON.activeSelf);
-        Assert.True(Bgm("Title").isPlaying && Bgm("Title").mute);
-    }
-
-    [Fact]
-    public void ShowMovieAdSetsWatchMovieThroughTheVideoAd()
-    {
-        SingletonMono<GameAdManager>.Instance.Init();
-        AdController.ShowMovieAd();
-        EngineHost.RunFrames(10);
-        Assert.True(AdController.watchMovie);
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using com.norriria.gameworks;
 using TMPro;
@@ -266,40 +264,35 @@ public class GameManagerTests : GameTest
     [Fact]
     public void InterstitialAfterThreeHintVisitsOrPauses()
     {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        try
+        new GameObject("VideoScript").AddComponent<VideoScript>();
+        SingletonMono<GameAdManager>.Instance.Init();
+        UserData.SetInt("showHintCount", 3);
+        string log = GameScene.Logged(() =>
         {
-            new GameObject("VideoScript").AddComponent<VideoScript>();
-            SingletonMono<GameAdManager>.Instance.Init();
-            UserData.SetInt("showHintCount", 3);
-            Console.SetOut(log);
-            GameManager gm = GameScene.Game(1);
+            GameScene.Game(1);
             EngineHost.RunFrames(3);
-            Assert.Equal(0, UserData.GetInt("showHintCount"));
-            Assert.Equal(1, Count(log, "[GWADSDK] interstitial"));
+        });
+        Assert.Equal(0, UserData.GetInt("showHintCount"));
+        Assert.Equal(1, Count(log, "[GWADSDK] interstitial"));
 
-            new GameObject("AdController").AddComponent<AdController>();
-            for (int i = 1; i <= 3; i++)
+        new GameObject("AdController").AddComponent<AdController>();
+        for (int i = 1; i <= 3; i++)
+        {
+            log += GameScene.Logged(() =>
             {
                 EngineHost.Pause(true);
                 EngineHost.Pause(false);
                 EngineHost.RunFrames(3);
-                Assert.False(UserData.GetFlag("pause"));
-                Assert.Equal(i < 3 ? 1 : 2, Count(log, "[GWADSDK] interstitial"));
-            }
-            Assert.Equal(0, UserData.GetInt("PausedCount"));
-            Assert.Equal(2, Count(log, "[GWADSDK] interstitial"));
-            Assert.Equal(2, Count(log, "Tester インステ表示"));
+            });
+            Assert.False(UserData.GetFlag("pause"));
+            Assert.Equal(i < 3 ? 1 : 2, Count(log, "[GWADSDK] interstitial"));
         }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        Assert.Equal(0, UserData.GetInt("PausedCount"));
+        Assert.Equal(2, Count(log, "Tester インステ表示"));
     }
 
-    static int Count(StringWriter log, string line)
+    static int Count(string log, string line)
     {
-        return log.ToString().Split('\n').Count(l => l.Contains(line));
+        return log.Split('\n').Count(l => l.Contains(line));
     }
 }

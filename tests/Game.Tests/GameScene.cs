@@ -127,6 +127,12 @@ public static class GameScene
         return layout;
     }
 
+    /// <summary>Whether item is in one of the bag's six slots.</summary>
+    public static bool InBag(int item)
+    {
+        return Enumerable.Range(1, 6).Any(i => UserData.GetItemNumber(i) == item);
+    }
+
     /// <summary>What the game logged while a ran.</summary>
     public static string Logged(Action a)
     {

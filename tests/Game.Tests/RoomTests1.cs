@@ -48,7 +48,6 @@ public class RoomTests1 : GameTest
     }
 
     bool Detail(string name) { return gm.detail.transform.Find("Detail_" + name + "(Clone)") != null; }
-    bool Held(int item) { return Enumerable.Range(1, 6).Any(i => UserData.GetItemNumber(i) == item); }
     bool Text() { bool t = gm.GO["TextArea"].activeSelf; gm.HideTapText(); return t; }
 
     [Fact]
@@ -62,9 +61,9 @@ public class RoomTests1 : GameTest
         Tap("DeadTree1", 4);
         Assert.True(Flag(FlagModel.Key.UseItemAx1));
         Assert.True(Shown("DeadTree2"));
-        Assert.False(Held(4));
+        Assert.False(GameScene.InBag(4));
         EngineHost.RunSeconds(0.5f);
-        Assert.True(Held(5) && Flag(FlagModel.Key.GetItemFireWood1));
+        Assert.True(GameScene.InBag(5) && Flag(FlagModel.Key.GetItemFireWood1));
         Assert.False(UserData.isAnimation);
         Tap("StumpCollider");
         Assert.True(Detail("Stump"));
@@ -82,7 +81,7 @@ public class RoomTests1 : GameTest
         Assert.False(Detail("Stump"));
         Tap("LakeHole1", 6);
         Assert.True(Flag(FlagModel.Key.UseItemScarf));
-        Assert.False(Held(6));
+        Assert.False(GameScene.InBag(6));
         Assert.True(UserData.isAnimation);
         EngineHost.RunSeconds(9);
         Assert.False(UserData.isAnimation);
@@ -103,7 +102,7 @@ public class RoomTests1 : GameTest
         Assert.True(Text());
         Tap("SnowMt1", 1);
         Assert.True(Flag(FlagModel.Key.UseItemShovel1));
-        Assert.False(Held(1));
+        Assert.False(GameScene.InBag(1));
         EngineHost.RunSeconds(6);
         Assert.True(Shown("SnowMt2", "Shovel"));
         Assert.False(O("SnowMt1").activeSelf || UserData.isAnimation);
@@ -118,7 +117,7 @@ public class RoomTests1 : GameTest
         Tap("Bag1", 2);
         Assert.True(Flag(FlagModel.Key.UseItemStock));
         Assert.True(Shown("Bag2"));
-        Assert.False(O("Bag1").activeSelf || Held(2));
+        Assert.False(O("Bag1").activeSelf || GameScene.InBag(2));
         Tap("Bag2");
         Assert.True(Detail("DropObject"));
         Assert.Equal("Bag", UserData.dropObjectName);
@@ -136,7 +135,7 @@ public class RoomTests1 : GameTest
         Assert.True(Shown("Shovel2", "Quest2", "ShovelHole"));
         Assert.False(O("Quest1").activeSelf);
         Tap("Shovel2");
-        Assert.True(Held(1) && Flag(FlagModel.Key.GetItemShovel1));
+        Assert.True(GameScene.InBag(1) && Flag(FlagModel.Key.GetItemShovel1));
         Assert.False(O("Shovel2").activeSelf);
         UserData.SetInt("OpenStage", 1);
         Tap("SnowMountainHole");   // not before the boss has moved
@@ -165,7 +164,7 @@ public class RoomTests1 : GameTest
         gm.LostItem(6);
         gm.HidePopup();
         Tap("Scarf");
-        Assert.True(Held(6) && Flag(FlagModel.Key.GetItemScarf));
+        Assert.True(GameScene.InBag(6) && Flag(FlagModel.Key.GetItemScarf));
         Assert.False(O("Scarf").activeSelf);
         Tap("SnowMountainHole");
         Assert.Equal(4, UserData.nowRoomNumber);
@@ -180,7 +179,7 @@ public class RoomTests1 : GameTest
         Tap("StatueQuest1");   // the statue opens on stage 4 only
         Assert.False(Detail("StatueQuest"));
         Tap("WoodBoxQuest2");
-        Assert.True(Held(4) && Flag(FlagModel.Key.GetItemAx1));
+        Assert.True(GameScene.InBag(4) && Flag(FlagModel.Key.GetItemAx1));
         Assert.True(Shown("WoodBoxQuest3"));
         gm.HideTapText();
         Tap("BonfireAfter", 3);   // the match before the wood: a hint only
@@ -188,7 +187,7 @@ public class RoomTests1 : GameTest
         Assert.False(Flag(FlagModel.Key.UseItemFireWood1));
         Tap("BonfireAfter", 5);
         Assert.True(Shown("Wood"));
-        Assert.False(Held(5));
+        Assert.False(GameScene.InBag(5));
         UserData.SetInt("OpenStage", 2);
         Tap("Wood", 3, 1);
         Assert.True(Flag(FlagModel.Key.UseItemMatch));
@@ -204,7 +203,7 @@ public class RoomTests1 : GameTest
         Enter<Room4Controller>(3, 4, Hidden4, FlagModel.Key.UseItemScarf);
         Assert.True(Shown("WoodBoxQuest3", "Wood", "Fire", "Cat2", "Boss1"));
         Tap("Fire");
-        Assert.True(Held(7) && Flag(FlagModel.Key.GetItemTorch));
+        Assert.True(GameScene.InBag(7) && Flag(FlagModel.Key.GetItemTorch));
         gm.HideTapText();
         Tap("Hole", 7);
         Assert.True(Flag(FlagModel.Key.UseItemTorch));
@@ -214,7 +213,7 @@ public class RoomTests1 : GameTest
         gm.HideTapText();
         Tap("Boss2");
         for (int i = 0; i < 3; i++) gm.HideTapText();
-        Assert.True(Held(10) && Flag(FlagModel.Key.GetItemBait));
+        Assert.True(GameScene.InBag(10) && Flag(FlagModel.Key.GetItemBait));
         UserData.SetInt("OpenStage", 3);
         Tap("Fire", 12);
         Assert.True(Flag(FlagModel.Key.UseItemFish));
@@ -237,7 +236,7 @@ public class RoomTests1 : GameTest
         EngineHost.Reset();
         Enter<Room4Controller>(4, 4, Hidden4, FlagModel.Key.StatueQuestClear);
         Tap("StatueQuest2");
-        Assert.True(Held(13) && Flag(FlagModel.Key.GetItemMoldKey));
+        Assert.True(GameScene.InBag(13) && Flag(FlagModel.Key.GetItemMoldKey));
         Assert.False(O("StatueQuest2").activeSelf);
     }
 

@@ -29,7 +29,6 @@ public class RoomTests2 : GameTest
     bool On(string n) => O(n).activeSelf;
     void Tap(string n, int frames = 40) => GameScene.Tap(O(n), frames);
     void Hold(int item) { gm.GetItem(item, false); UserData.selectedItem = item; }
-    bool Bag(int item) => Enumerable.Range(1, 6).Any(i => UserData.GetItemNumber(i) == item);
     static bool F(K k) => FlagModel.GetFlag(k);
     string Text => gm.tapTextData.id;
     string Detail => gm.detail.transform.GetChild(gm.detail.transform.childCount - 1).name;
@@ -41,7 +40,7 @@ public class RoomTests2 : GameTest
         Enter<Room6Controller>(3, 6, H);
         Assert.True(On("PadlockQuest1") && On("Blanket") && On("Cat") && !On("PadlockQuest3"));
         Tap("Blanket");
-        Assert.True(Bag(8) && F(K.GetItemBlanket) && !On("Blanket"));
+        Assert.True(GameScene.InBag(8) && F(K.GetItemBlanket) && !On("Blanket"));
         Assert.Equal("GetItemBlanket", Text);
         Tap("PadlockQuest1");
         Assert.Equal("Detail_PadlockQuest(Clone)", Detail);
@@ -50,7 +49,7 @@ public class RoomTests2 : GameTest
         Room<Room6Controller>(H);
         Assert.True(On("PadlockQuest2") && !On("PadlockQuest1"));
         Tap("PadlockQuest2");
-        Assert.True(Bag(9) && F(K.GetItemFishingRod) && On("PadlockQuest3"));
+        Assert.True(GameScene.InBag(9) && F(K.GetItemFishingRod) && On("PadlockQuest3"));
 
         UserData.nowStageNumber = 4;   // the next stage, saves kept; the room is loaded afresh
         gm.ChangeRoom(6);
@@ -60,9 +59,9 @@ public class RoomTests2 : GameTest
         Assert.Equal("UseItemKeyBefore", Text);
         Hold(14);
         Tap("TreasureBox1");
-        Assert.True(F(K.UseItemKey) && !Bag(14) && On("TreasureBox2") && !On("TreasureBox1"));
+        Assert.True(F(K.UseItemKey) && !GameScene.InBag(14) && On("TreasureBox2") && !On("TreasureBox1"));
         Tap("TreasureBox2");
-        Assert.True(Bag(15) && F(K.GetItemJewel) && On("TreasureBox3"));
+        Assert.True(GameScene.InBag(15) && F(K.GetItemJewel) && On("TreasureBox3"));
     }
 
     const string H7 = "Stage5 Stage6 Stage7 Sled Knit Cheese Leg2 Face ChildFace FukidashiMeat";
@@ -77,7 +76,7 @@ public class RoomTests2 : GameTest
         Assert.Equal(7, UserData.nowRoomNumber);
         Assert.True(On("Stage5") && !On("Stage6"));
         Tap("Nuts");
-        Assert.True(Bag(17) && F(K.GetItemNut) && !On("Nuts"));
+        Assert.True(GameScene.InBag(17) && F(K.GetItemNut) && !On("Nuts"));
 
         UserData.nowStageNumber = 6;
         gm.ChangeRoom(7);
@@ -87,10 +86,10 @@ public class RoomTests2 : GameTest
         Assert.Equal("UseItemMeatBefore", Text);
         Hold(23);
         Tap("ChildCollider", 400);
-        Assert.True(F(K.UseItemMeat) && !Bag(23) && On("Sled") && !UserData.isAnimation);
+        Assert.True(F(K.UseItemMeat) && !GameScene.InBag(23) && On("Sled") && !UserData.isAnimation);
         Assert.Equal("ChildAnimationEnd", Text);
         Tap("Log");
-        Assert.True(Bag(24) && F(K.GetItemLog) && !On("Log"));
+        Assert.True(GameScene.InBag(24) && F(K.GetItemLog) && !On("Log"));
         FlagModel.SetFlag(K.BathStatueQuestClear, true);
         gm.ChangeRoom(7);
         Room<Room7Controller>(H7, Kids(6));
@@ -104,10 +103,10 @@ public class RoomTests2 : GameTest
         Room<Room7Controller>(H7, Kids(7));
         Hold(27);
         Tap("Kago", 60);
-        Assert.True(F(K.UseItemKnit) && On("Knit") && !On("Kago") && Bag(28) && F(K.GetItemKago));
+        Assert.True(F(K.UseItemKnit) && On("Knit") && !On("Kago") && GameScene.InBag(28) && F(K.GetItemKago));
         Hold(31);
         Tap("ReindeerCollider", 240);
-        Assert.True(F(K.UseItemCheeseFondue) && On("Face") && On("Leg2") && !Bag(31));
+        Assert.True(F(K.UseItemCheeseFondue) && On("Face") && On("Leg2") && !GameScene.InBag(31));
         Tap("ReindeerCollider");
         Assert.Equal("Detail_Ribbon(Clone)", Detail);
     }
@@ -128,20 +127,20 @@ public class RoomTests2 : GameTest
         Assert.Equal("UseItemPachinkoSetBefore", Text);
         Hold(18);
         Tap("Button", 150);
-        Assert.True(F(K.UseItemPachinkoSet) && !Bag(18) && !UserData.isAnimation);
+        Assert.True(F(K.UseItemPachinkoSet) && !GameScene.InBag(18) && !UserData.isAnimation);
         Assert.Equal(new Vector3(110, -60, -20).ToString(), O("Button").transform.localPosition.ToString());
         Tap("Button");
-        Assert.True(Bag(19) && F(K.GetItemButton) && !On("Button"));
+        Assert.True(GameScene.InBag(19) && F(K.GetItemButton) && !On("Button"));
         Hold(1);
         for (int i = 0; i < 4; i++) Tap("SnowCollider", 1);
-        Assert.True(UserData.useShovelCount == 4 && F(K.UseItemShovel2) && !Bag(1) && !On("SnowCollider") && !On("Snow4"));
+        Assert.True(UserData.useShovelCount == 4 && F(K.UseItemShovel2) && !GameScene.InBag(1) && !On("SnowCollider") && !On("Snow4"));
         Tap("Post");
         Assert.Equal("Detail_PostQuest(Clone)", Detail);
         gm.HideDetail();
         Room<Room8Controller>(H8);
         Hold(20);
         Tap("DoorClose");
-        Assert.True(F(K.UseItemKey2) && !Bag(20) && On("DoorOpen") && !On("DoorClose"));
+        Assert.True(F(K.UseItemKey2) && !GameScene.InBag(20) && On("DoorOpen") && !On("DoorClose"));
         Tap("DoorOpen");
         Assert.Equal(6, UserData.GetInt("OpenStage"));
         Assert.Equal("Clear(Clone)", gm.popup.transform.GetChild(0).name);
@@ -171,7 +170,7 @@ public class RoomTests2 : GameTest
         Tap("Base");
         Assert.Equal(0, gm.detail.transform.childCount);
         Tap("Pachinko");
-        Assert.True(Bag(16) && F(K.GetItemPachinko) && !On("Pachinko"));
+        Assert.True(GameScene.InBag(16) && F(K.GetItemPachinko) && !On("Pachinko"));
 
         UserData.nowStageNumber = 6;
         UserData.SetInt("OpenStage", 6);
@@ -199,12 +198,12 @@ public class RoomTests2 : GameTest
         Assert.True(On("FukidashiEgg"));
         Hold(29);
         Tap("Mouse");
-        Assert.True(F(K.UseItemHotEgg) && !Bag(29) && Bag(30) && F(K.GetItemCheese) && !On("FukidashiEgg"));
+        Assert.True(F(K.UseItemHotEgg) && !GameScene.InBag(29) && GameScene.InBag(30) && F(K.GetItemCheese) && !On("FukidashiEgg"));
         Tap("SledBreak2");
-        Assert.True(Bag(25) && F(K.GetItemSledBreak) && !On("SledBreak2"));
+        Assert.True(GameScene.InBag(25) && F(K.GetItemSledBreak) && !On("SledBreak2"));
         Hold(28);
         Tap("Water");
-        Assert.True(F(K.UseItemKago) && !Bag(28) && On("Kago"));
+        Assert.True(F(K.UseItemKago) && !GameScene.InBag(28) && On("Kago"));
         Tap("Kago");
         Assert.Equal("Detail_Kago(Clone)", Detail);
     }
@@ -217,18 +216,18 @@ public class RoomTests2 : GameTest
         Enter<Room10Controller>(6, 10, H10);
         Assert.True(On("Ax") && On("Paper") && On("Magnet1") && !On("Wood") && !On("Magnet2"));
         Tap("Ax");
-        Assert.True(Bag(Const.ITEM_AX) && F(K.GetItemAx) && !On("Ax"));
+        Assert.True(GameScene.InBag(Const.ITEM_AX) && F(K.GetItemAx) && !On("Ax"));
         Tap("InFireplaceCollider");
-        Assert.True(Bag(Const.ITEM_PAPER) && F(K.GetItemPaper) && !On("Paper"));
+        Assert.True(GameScene.InBag(Const.ITEM_PAPER) && F(K.GetItemPaper) && !On("Paper"));
         Hold(Const.ITEM_LIGHTER);
         Tap("InFireplaceCollider");
         Assert.Equal("UseItemFirewoodBefore1", Text);
         Hold(Const.ITEM_FIREWOOD_2);
         Tap("InFireplaceCollider");
-        Assert.True(F(K.UseItemFirewood2) && !Bag(Const.ITEM_FIREWOOD_2) && On("Wood") && !On("FireBig"));
+        Assert.True(F(K.UseItemFirewood2) && !GameScene.InBag(Const.ITEM_FIREWOOD_2) && On("Wood") && !On("FireBig"));
         UserData.selectedItem = Const.ITEM_LIGHTER;
         Tap("InFireplaceCollider");
-        Assert.True(F(K.UseItemLighter) && !Bag(Const.ITEM_LIGHTER) && On("FireBig"));
+        Assert.True(F(K.UseItemLighter) && !GameScene.InBag(Const.ITEM_LIGHTER) && On("FireBig"));
         Tap("Refrigerator");
         Assert.Equal("Detail_Refrigerator(Clone)", Detail);
 
@@ -244,12 +243,12 @@ public class RoomTests2 : GameTest
         Assert.True(F(K.UseItemSledBreak) && On("FireBig") && !On("FireSmall") && O("Wood").GetComponent<SpriteRenderer>().color.a == 1);
         Hold(Const.ITEM_POT);
         Tap("OnFireplaceCollider");
-        Assert.True(F(K.UseItemPot) && !Bag(Const.ITEM_POT) && On("Cheese") && !On("OnFireplaceCollider"));
+        Assert.True(F(K.UseItemPot) && !GameScene.InBag(Const.ITEM_POT) && On("Cheese") && !On("OnFireplaceCollider"));
         Hold(Const.ITEM_CHEESE_BLACK);
         Tap("Cheese");
         Assert.True(F(K.UseItemCheese) && On("Steam"));
         Tap("Steam");
-        Assert.True(Bag(Const.ITEM_CHEESE_FONDUE) && F(K.GetItemCheeseFondue) && !On("Cheese"));
+        Assert.True(GameScene.InBag(Const.ITEM_CHEESE_FONDUE) && F(K.GetItemCheeseFondue) && !On("Cheese"));
         gm.HidePopup();
         gm.OnClickDownButton();
         EngineHost.RunFrames(40);
@@ -267,7 +266,7 @@ public class RoomTests2 : GameTest
         Assert.True(On("FukidashiBath"));
         Assert.Equal("OnClickMouseR11", Text);
         Tap("Tape");
-        Assert.True(Bag(21) && F(K.GetItemTape) && !On("Tape"));
+        Assert.True(GameScene.InBag(21) && F(K.GetItemTape) && !On("Tape"));
         Tap("Picture");
         Assert.Equal(0, gm.detail.transform.childCount);
         Tap("DeskQuest");
@@ -277,7 +276,7 @@ public class RoomTests2 : GameTest
         Room<Room11Controller>(H11);
         Assert.True(On("DeskSlide1") && !On("DeskQuest"));
         Tap("DeskSlide1");
-        Assert.True(Bag(22) && F(K.GetItemLighter) && On("DeskSlide2") && !On("DeskSlide1"));
+        Assert.True(GameScene.InBag(22) && F(K.GetItemLighter) && On("DeskSlide2") && !On("DeskSlide1"));
 
         UserData.nowStageNumber = 7;
         gm.ChangeRoom(11);
@@ -290,7 +289,7 @@ public class RoomTests2 : GameTest
         Room<Room11Controller>(H11);
         Assert.True(On("DoorOpen") && !On("DoorClose"));
         Tap("Cheese");
-        Assert.True(Bag(34) && F(K.GetItemPot) && !On("Cheese"));
+        Assert.True(GameScene.InBag(34) && F(K.GetItemPot) && !On("Cheese"));
         FlagModel.SetFlag(K.TransceiverQuestClear, true);
         gm.ChangeRoom(11);
         Room<Room11Controller>(H11);
@@ -308,6 +307,6 @@ public class RoomTests2 : GameTest
         for (int i = 11; i <= 16; i++) gm.GetItem(i, false);
         Tap("Ax");
         Assert.Equal("Popup_ItemMax(Clone)", gm.popup.transform.GetChild(0).name);
-        Assert.True(On("Ax") && !F(K.GetItemAx) && !Bag(Const.ITEM_AX));
+        Assert.True(On("Ax") && !F(K.GetItemAx) && !GameScene.InBag(Const.ITEM_AX));
     }
 }

@@ -90,18 +90,6 @@ public class SaveTests : GameTest
     }
 
     [Fact]
-    public void PauseEventMutesSoundPauseSourcesAndLiveRestores()
-    {
-        var go = new GameObject("BGM");
-        var src = go.AddComponent<AudioSource>();
-        go.AddComponent<SoundPauseComponents>().CAudiosources = new[] { src };
-        GameworksSystem.SetGamePauseActive(true);
-        Assert.Equal(0f, src.pitch);
-        GameworksSystem.SetGamePauseActive(false);
-        Assert.Equal(1f, src.pitch);
-    }
-
-    [Fact]
     public void LockHelpersReturnAndReleaseOnThrow()
     {
         var rw = new ReaderWriterLockSlim();

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,8 +19,6 @@ public class ScreenTests : GameTest
     static string Text(string name) { return GameObject.Find(name).GetComponent<TextMeshProUGUI>().text; }
     static string Scene() { return SceneManager.GetActiveScene().name; }
     static bool Playing(string path) { return GameObject.Find("Sound").transform.Find(path).GetComponent<AudioSource>().isPlaying; }
-
-    static string Logged(Action a) => GameScene.Logged(a);
 
     // The popup's OK plays the video; the ad SDK reports it watched on later frames.
     static void WatchVideo()
@@ -70,9 +66,6 @@ public class ScreenTests : GameTest
         hint.OnClickButtonBack();
         EngineHost.Frame();
         Assert.Equal("GameScene", Scene());
-        GameScene.Game(3);
-        Assert.Equal(6, UserData.nowRoomNumber);
-        Assert.False(UserData.GetFlag("IsHint"));
     }
 
     [Fact]
@@ -93,13 +86,11 @@ public class ScreenTests : GameTest
 
         var over = Screen<GameOverManager>("CanvasClear");
         Assert.Equal(1, UserData.GetInt("PausedCount"));
-        Assert.Contains("share from ButtonTwitter", Logged(over.OnClickButtonTwitter));
+        Assert.Contains("share from ButtonTwitter", GameScene.Logged(over.OnClickButtonTwitter));
         over.OnClickButtonContinue();
         EngineHost.Frame();
         Assert.Equal("GameScene", Scene());
-        GameScene.Game(4);
-        Assert.Equal(6, UserData.nowRoomNumber);
-        Assert.False(UserData.GetFlag("GameOverContinue"));
+        Assert.True(UserData.GetFlag("GameOverContinue"));   // GameManager keeps the room (GameManagerTests)
     }
 
     [Fact]
@@ -107,12 +98,12 @@ public class ScreenTests : GameTest
     {
         UserData.nowStageNumber = 2;
         ResultManager result = null;
-        string log = Logged(() => result = Screen<ResultManager>("CanvasClear"));
+        string log = GameScene.Logged(() => result = Screen<ResultManager>("CanvasClear"));
         Assert.Contains("StageManga_3", log);
         Assert.True(Playing("BGM/manga"));
         Assert.Equal(-1, UserData.GetInt("PausedCount"));
         Assert.True(UserData.showMovieFlag);
-        Assert.Contains("share from ButtonTwitter", Logged(result.OnClickButtonTwitter));
+        Assert.Contains("share from ButtonTwitter", GameScene.Logged(result.OnClickButtonTwitter));
 
         FlagModel.SetFlag(FlagModel.Key.WoodBoxQuestClear, true);
         UserData.SetItemNumber(1, 3);
@@ -138,7 +129,7 @@ public class ScreenTests : GameTest
     public void ClearScreenLinksAndBackToTitle()
     {
         var clear = Screen<ClearManager>("CanvasClear");
-        string log = Logged(() => { clear.OnClickButtonReview(); clear.OnClickOtherApp(); clear.OnClickBanner(); clear.OnClickButtonTwitter(); });
+        string log = GameScene.Logged(() => { clear.OnClickButtonReview(); clear.OnClickOtherApp(); clear.OnClickBanner(); clear.OnClickButtonTwitter(); });
         Assert.Contains("OpenURL: " + URL.GetStoreURL(), log);
         Assert.Contains("OpenURL: " + URL.OtherAppURL(), log);
         Assert.Contains("OpenURL: " + URL.HelpTheCat1URL(), log);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -61,11 +60,20 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void SoundToggleSwitchesBothImagesBackAndForth()
+    public void SoundToggleSwitchesBothImagesAndSurvivesARestart()
     {
         TitleManager t = FrameworkTests.Title();
         t.SoundSwitchChange();
+        Assert.False(Sound.isEnable);
         Assert.True(t.soundOFF.activeSelf && !t.soundON.activeSelf);
+        Assert.True(FrameworkTests.Bgm("Title").mute);
+
+        EngineHost.Reset();                              // a new app run on the same saves
+        GameScene.ResetStatics();
+        t = FrameworkTests.Title();
+        Assert.False(Sound.isEnable);
+        Assert.True(t.soundOFF.activeSelf && !t.soundON.activeSelf);
+        Assert.True(FrameworkTests.Bgm("Title").isPlaying && FrameworkTests.Bgm("Title").mute);
         t.SoundSwitchChange();
         Assert.True(Sound.isEnable);
         Assert.True(t.soundON.activeSelf && !t.soundOFF.activeSelf);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -15,8 +14,6 @@ public class WidgetTests : GameTest
         else ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
         EngineHost.RunFrames(20);
     }
-
-    static string Logged(Action a) => GameScene.Logged(a);
 
     // As a prefab holds it: the fields are set before the component wakes.
     static GameObject Button(int type)
@@ -45,7 +42,7 @@ public class WidgetTests : GameTest
         Press(b1, false);
         Assert.Equal(1f, b1.GetComponent<SpriteRenderer>().color.r);
         var b2 = Button(2);
-        string log = Logged(() => { Press(b2, true); Press(b2, false); });
+        string log = GameScene.Logged(() => { Press(b2, true); Press(b2, false); });
         Assert.Contains("DetailPowerPlantQuest_ButtonPush", log);
         Assert.Contains("DetailPowerPlantQuest_Button\n", log);
         Assert.Null(Button(3).GetComponent<OnPointerPressEvent>());
