@@ -12,7 +12,6 @@ public class StageTests : GameTest
 
     GameObject O(string n) => layout.transform.Find(n).gameObject;
     void Tap(string n, int frames = 40) => GameScene.Tap(O(n), frames);
-    static bool Held(int item) => Enumerable.Range(1, 6).Any(i => UserData.GetItemNumber(i) == item);
 
     /// <summary>A tap on the bag slot that holds item.</summary>
     void Bag(int item)
@@ -86,7 +85,7 @@ public class StageTests : GameTest
         Loaded<Room6Controller>(gm.room, hidden6);
         Tap("PadlockQuest2");
         gm.HideTapText();
-        Assert.True(Held(8) && Held(9));
+        Assert.True(GameScene.InBag(8) && GameScene.InBag(9));
         Arrow("DownButton", gm.OnClickDownButton);
         Loaded<Room5Controller>(gm.room, RoomTests1.Hidden5);
         Arrow("DownButton", gm.OnClickDownButton);
@@ -112,7 +111,7 @@ public class StageTests : GameTest
         Loaded<GetItemController>(gm.popup, new string[0]);
         Assert.Equal(gm.itemSetting.GetItemData(10).itemName, O("ItemName").GetComponent<TextMeshProUGUI>().text);
         Bag(9);
-        Assert.True(Held(11) && !Held(9) && !Held(10));
+        Assert.True(GameScene.InBag(11) && !GameScene.InBag(9) && !GameScene.InBag(10));
         Assert.Equal("SynthesisItemFishingSet", gm.tapTextData.id);
         gm.HideTapText();
         Assert.False(UserData.showPopup);
@@ -158,9 +157,9 @@ public class StageTests : GameTest
         Bag(4);   // the ax is no partner of the slingshot: it is only selected
         EngineHost.Frame();
         Assert.Equal(4, UserData.selectedItem);
-        Assert.True(Held(16) && Held(4) && Held(17) && UserData.showPopup);
+        Assert.True(GameScene.InBag(16) && GameScene.InBag(4) && GameScene.InBag(17) && UserData.showPopup);
         Bag(17);
-        Assert.True(Held(18) && Held(4) && !Held(16) && !Held(17));
+        Assert.True(GameScene.InBag(18) && GameScene.InBag(4) && !GameScene.InBag(16) && !GameScene.InBag(17));
         Assert.Equal("SynthesisItemPachinkoSet", gm.tapTextData.id);
         gm.HideTapText();
         Bag(4);
