@@ -78,6 +78,11 @@ public class DetailKagoController : LayoutController
 
         gameManager.UseItem(false);
         FlagModel.SetFlag(FlagModel.Key.UseItemEgg, true);
+        //棚を直してあれば、その場でEggCompleteを有効に
+        if (FlagModel.GetFlag(FlagModel.Key.ShelfQuestClear))
+        {
+            FlagModel.SetFlag(FlagModel.Key.EggComplete, true);
+        }
         Sound.PlaySE("pyoko", 1.0f);
 
         ChangeImagesByFlag();

@@ -172,8 +172,7 @@ public class GameAdManager : SingletonMono<GameAdManager>
 
     public void ShowVideo(Action tempSuccessAction, Action failAction)
     {
-        // The portrait reset is applied only on the removed-ads path. The real ad success callback
-        // calls tempSuccessAction directly.
+        // The reward is followed by the portrait reset, with or without an ad.
         Action successAction = (()=>{
             tempSuccessAction();
             Screen.orientation = ScreenOrientation.Portrait;
@@ -192,7 +191,7 @@ public class GameAdManager : SingletonMono<GameAdManager>
             SingletonMono<GameworksAdMgr>.Instance.GetRewardPlugin().ShowRewardAd((()=>{
                 SingletonMono<GameworksTrackerMgr>.Instance.GetPlugin().OnRecordAdEvent(ADAnalyticsType.VIDEO, true);
 
-                tempSuccessAction();
+                successAction();
             }) , (()=>{
                 Dictionary<string, object> m_AnalyticsData = new Dictionary<string, object>();
                 m_AnalyticsData.Add("ad_video_show_fail", 1);

@@ -396,7 +396,7 @@ public class GameManager : LayoutController
         {
             return;
         }
-        // アイテムをロストしない場合は押している状態で解除
+        // false (the default, and what every caller passes) uses the item up; true only deselects it
         if (!lostItem)
         {
             LostItem(UserData.selectedItem);

@@ -263,20 +263,22 @@ public class HintManager : LayoutController{
     }
 
     /// <summary>
-    /// Applies the unlock for whichever button opened the ad popup, then redraws the menu sprites.
+    /// Applies the unlock for whichever button opened the ad popup, redraws the menu sprites, then
+    /// shows the unlocked panel.
     /// </summary>
     void MovieFinishAction() {
         if (buttonName == "Hint") {
             UserData.SetFlag("HintSecondOpen_" + showHintNumber(), true);
-            SetHintSecond();
+            SetHintMenu();
+            ShowHintSecond();
         }
         else if (buttonName == "Answer") {
             UserData.SetFlag("AnswerOpen_" + showHintNumber(), true);
-            SetAnswer();
+            SetHintMenu();
+            ShowAnswer();
         }
 
         Debug.Log("Tester MovieFinishAction" + UserData.GetFlag("HintSecondOpen_" + showHintNumber()));
-        SetHintMenu();
 
         // Cleared last so Update does not run this again next frame.
         AdController.watchMovie = false;

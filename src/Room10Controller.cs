@@ -309,6 +309,9 @@ public class Room10Controller : LayoutController
     /// </summary>
     void GetItemCheeseFondue()
     {
+        // The fondue is taken once; the steam stays in view after that.
+        if(FlagModel.GetFlag(FlagModel.Key.GetItemCheeseFondue)) return;
+
         // かばんがいっぱいならalert出す
         if(FlagModel.GetFlag(FlagModel.Key.ItemMax))
         {

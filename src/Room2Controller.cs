@@ -211,7 +211,9 @@ public class Room2Controller : LayoutController
 					// This shows the final state of the shovel tween without playing it, for when
 					// the room is re-entered.
 					SnowMtSR.color = new Color(1, 1, 1, 1);
-					roomGO["Boss2"].transform.localPosition = new Vector3(5.3f, -6.1f, -10);
+					boss1SR.color = new Color(1, 1, 1, 0);
+					boss3SR.color = new Color(1, 1, 1, 1);
+					bossTF.localPosition = new Vector3(3f, 0f, -10f);
 				}
 				break;
 			case 2:

@@ -57,6 +57,7 @@ public class Room6Controller : LayoutController
                 break;
             case 4:
                 roomGO["PadlockQuest3"].SetActive(true);
+                roomGO["TreasureBox1"].SetActive(true);
                 break;
         }
 

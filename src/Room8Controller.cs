@@ -142,15 +142,15 @@ public class Room8Controller : LayoutController
         //説明する白猫
         ClickEvent.SetOnClickEvent(roomGO["Cat"], () => gameManager.ShowTapText("OnClickWhiteCatR8"));
 
+        //フラグに応じて画像の表示、非表示
+        FirstRoomImage(UserData.nowStageNumber);
+
         //アイテム使った時の雪溶ける処理
         if(FlagModel.GetFlag(FlagModel.Key.UseItemLighter))
         {
-            // Fires whenever the lighter flag is set. Smoke1 itself is only activated in stage 6.
+            // Sent after Smoke1 is shown (stage 6 only): an inactive animator drops the trigger.
             smokeAM.SetTrigger("Move");
         }
-
-        //フラグに応じて画像の表示、非表示
-        FirstRoomImage(UserData.nowStageNumber);
 
         yield return null;
     }

@@ -84,7 +84,8 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetTrigger(string name) { parameters[name] = true; }
+        // an animator on an inactive object drops what it is given, as the engine's does
+        public void SetBool(string name, bool value) { if (isActiveAndEnabled) parameters[name] = value; }
+        public void SetTrigger(string name) { if (isActiveAndEnabled) parameters[name] = true; }
     }
 }

@@ -15,6 +15,7 @@ namespace UnityEngine
 
         public override Transform transform { get { return this; } }
         public Transform parent { get { return parentField; } set { SetParent(value); } }
+        public Transform root { get { return parentField == null ? this : parentField.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 

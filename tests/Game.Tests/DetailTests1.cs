@@ -142,6 +142,17 @@ public class DetailTests1 : GameTest
     }
 
     [Fact]
+    public void Kago_EggPlacedAfterTheShelfIsTakenAtOnce()
+    {
+        Open<DetailKagoController>(6, 9, "Kago", null, "Egg");
+        FlagModel.SetFlag(K.ShelfQuestClear, true);
+        Select(26);
+        Tap("Base");
+        Tap("Egg");
+        Assert.True(F(K.GetItemHotEgg) && GameScene.InBag(29) && !On("Egg"));
+    }
+
+    [Fact]
     public void LakeHole_FishOnStage3MoldKeyOnStage4()
     {
         string[] hidden = { "FishShadow", "Fishing", "Hit", "Key", "MoldKey1", "MoldKey2", "MoldKey3", "MoldKey4" };

@@ -47,7 +47,7 @@ public static class GameScene
         UnityEngine.Object.DontDestroyOnLoad(go);
     }
 
-    /// <summary>A child named name under parent, with the components a sprite, image or text needs.</summary>
+    /// <summary>A child named name under parent, with the components a sprite, image, text or animation needs.</summary>
     public static GameObject Child(GameObject parent, string name, bool active = true)
     {
         GameObject go = new GameObject(name);
@@ -55,6 +55,7 @@ public static class GameScene
         go.AddComponent<Image>();
         go.AddComponent<TextMeshProUGUI>();
         go.AddComponent<Button>();
+        go.AddComponent<Animator>();
         if (parent != null) go.transform.SetParent(parent.transform, false);
         go.SetActive(active);
         return go;

@@ -114,6 +114,9 @@ public class PurchaseTests : GameTest
     public void PCStubAndFakeStoreDialog()
     {
         var stub = GameworkPaymentPCStubMgr.Instance;
+        bool ready = false;
+        stub.Init(() => ready = true);
+        Assert.True(ready && GameworkPaymentPCStubMgr.Initialized);
         stub.AddProducts(new GameStoreProduct(Item0, E_GameStoreConsumable.Consumable));
         string got = null, table = null;
         stub.BuyConsumable(new GameStorePurchaserOptions { product = "no.such.item", failDelegate = m => got = m.GetMsg() });

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -106,9 +107,13 @@ public class RoomTests1 : GameTest
         EngineHost.RunSeconds(6);
         Assert.True(Shown("SnowMt2", "Shovel"));
         Assert.False(O("SnowMt1").activeSelf || UserData.isAnimation);
+        Func<string> bosses = () => string.Join(" ", new[] { "Boss1", "Boss3" }.Select(n => O(n).GetComponent<SpriteRenderer>().color.a + "@" + O(n).transform.localPosition));
+        string end = bosses();
         Tap("TreeDirt5");
         Assert.True(Detail("Tree"));
         Assert.Equal(5, UserData.treeNumber);
+        Close<Room2Controller>(Hidden2);   // built again as the animation left it
+        Assert.Equal(end, bosses());
 
         EngineHost.Reset();
         Enter<Room2Controller>(2, 2, Hidden2, FlagModel.Key.GetItemStock);

@@ -33,7 +33,7 @@ public class RoomTests2 : GameTest
     string Text => gm.tapTextData.id;
     string Detail => gm.detail.transform.GetChild(gm.detail.transform.childCount - 1).name;
 
-    internal const string Hidden6 = "PadlockQuest1 PadlockQuest2 PadlockQuest3 Blanket Cat TreasureBox2 TreasureBox3";
+    internal const string Hidden6 = "PadlockQuest1 PadlockQuest2 PadlockQuest3 Blanket Cat TreasureBox1 TreasureBox2 TreasureBox3";
 
     [Fact]
     public void Room6_BlanketRodPadlockAndTreasureBox()
@@ -56,7 +56,7 @@ public class RoomTests2 : GameTest
         UserData.nowStageNumber = 4;   // the next stage, saves kept; the room is loaded afresh
         gm.ChangeRoom(6);
         Room<Room6Controller>(H);
-        Assert.True(On("PadlockQuest3") && !On("Blanket"));
+        Assert.True(On("PadlockQuest3") && !On("Blanket") && On("TreasureBox1"));
         Tap("TreasureBox1");
         Assert.Equal("UseItemKeyBefore", Text);
         Hold(14);
@@ -148,10 +148,13 @@ public class RoomTests2 : GameTest
         Assert.Equal("Clear(Clone)", gm.popup.transform.GetChild(0).name);
 
         UserData.nowStageNumber = 6;
+        FlagModel.SetFlag(K.UseItemLighter, true);
         gm.HidePopup();
         gm.ChangeRoom(8);
         Room<Room8Controller>(H8);
-        Assert.True(On("DoorOpen") && !On("Snow"));
+        Assert.True(On("DoorOpen") && !On("Snow") && On("Smoke1"));
+        var smoke = typeof(Animator).GetField("parameters", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.True(((System.Collections.Generic.Dictionary<string, object>)smoke.GetValue(O("Smoke1").GetComponent<Animator>())).ContainsKey("Move"));
         Tap("Window2");
         Assert.Equal(2, UserData.windowNumber);
         Assert.Equal("Detail_Window(Clone)", Detail);
@@ -252,6 +255,8 @@ public class RoomTests2 : GameTest
         Tap("Steam");
         Assert.True(GameScene.InBag(Const.ITEM_CHEESE_FONDUE) && F(K.GetItemCheeseFondue) && !On("Cheese"));
         gm.HidePopup();
+        Tap("Steam");   // taken already: no second fondue
+        Assert.Single(Enumerable.Range(1, 6), i => UserData.GetItemNumber(i) == Const.ITEM_CHEESE_FONDUE);
         gm.OnClickDownButton();
         EngineHost.RunFrames(40);
         Assert.Equal("Room8(Clone)", gm.room.transform.GetChild(0).name);

@@ -76,6 +76,19 @@ public class SaveTests : GameTest
     }
 
     [Fact]
+    public void SaveModelIsLoadedAfterAGoodOrMissingFile()
+    {
+        XPlayerPrefs.SetInt("score", 7);
+        XPlayerPrefs.Save();
+        foreach (string name in new[] { "xplayerprefs.sav", "none.sav" })
+        {
+            var model = new XPlayerPrefsSaveModel();
+            model.LoadFromData(PersistentDir, name);
+            Assert.True(model.IsLoaded);
+        }
+    }
+
+    [Fact]
     public void AppListenerSavesOnPauseAndQuit()
     {
         string file = Path.Combine(PersistentDir, "xplayerprefs.sav");
@@ -83,10 +96,17 @@ public class SaveTests : GameTest
         EngineHost.Pause(true);
         EngineHost.Focus(false);
         Assert.True(File.Exists(file));
+        EngineHost.Pause(false);
+        EngineHost.Focus(true);
         XPlayerPrefs.SetInt("a", 2);
-        EngineHost.Quit();
+        EngineHost.Focus(false);   // Android takes the focus away before it pauses
+        EngineHost.Pause(true);
         Restart();
         Assert.Equal(2, XPlayerPrefs.GetInt("a"));
+        XPlayerPrefs.SetInt("a", 3);
+        EngineHost.Quit();
+        Restart();
+        Assert.Equal(3, XPlayerPrefs.GetInt("a"));
     }
 
     [Fact]

@@ -189,6 +189,7 @@ namespace Game.Managers
 
 			Texture2D t = ScreenCapture.CaptureScreenshotAsTexture();
 			byte[] d = t.EncodeToJPG();
+			Destroy(t);
 
 			File.WriteAllBytes(vpath + "/screencapture.jpg", d);
 			// The extra frame and short delay run before the file is handed to the share call.

@@ -146,7 +146,7 @@ namespace com.norriria.gameworks
             }
             else
             {
-                return new Dictionary<string, GameStoreProduct>();
+                return ProductDictionary;
             }
         }
 
@@ -197,7 +197,7 @@ namespace com.norriria.gameworks
             if (CurrencyType.ToUpper().Equals("CNY")) return "￥";
             else if (CurrencyType.ToUpper().Equals("JPY")) return "￥";
             else if (CurrencyType.ToUpper().Equals("EUR")) return "€";
-            else if (CurrencyType.ToUpper().Equals("EUR")) return "€";
+            else if (CurrencyType.ToUpper().Equals("GBP")) return "£";
             else return "$";
         }
 

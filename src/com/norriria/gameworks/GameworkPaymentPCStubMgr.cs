@@ -52,10 +52,6 @@ namespace com.norriria.gameworks
             }
             s_instance = this;
             DontDestroyOnLoad(gameObject);
-
-            // Set here, so Init called after the instance exists returns early and never runs its
-            // callback.
-            m_bInitialized = true;
         }
 
         /// <summary>

@@ -49,6 +49,7 @@ namespace com.norriria.gameworks
 
             Texture2D t = ScreenCapture.CaptureScreenshotAsTexture();
             byte[] d = t.EncodeToJPG();
+            Destroy(t);
             File.WriteAllBytes(vpath + "/screencapture.jpg", d);
             yield return new WaitForEndOfFrame();
             // Short pause after the file is written, before its path goes to the native share.

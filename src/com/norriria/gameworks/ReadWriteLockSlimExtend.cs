@@ -5,8 +5,8 @@ namespace com.norriria.gameworks
 {
 
     /// <summary>
-    /// Runs a delegate while holding one mode of the given lock. The exit is in finally, so the
-    /// lock is released even if the delegate throws.
+    /// Runs a delegate while holding one mode of the given lock. The lock is entered before the
+    /// try, and the exit is in finally, so a held lock is released even if the delegate throws.
     /// </summary>
     public static class ReadWriteLockSlimExtend
     {
@@ -16,9 +16,9 @@ namespace com.norriria.gameworks
         /// </summary>
         public static void PerformUsingReadLock(this ReaderWriterLockSlim readerWriterLockSlim, Action action)
         {
+            readerWriterLockSlim.EnterReadLock();
             try
             {
-                readerWriterLockSlim.EnterReadLock();
                 action();
             }
             finally
@@ -29,9 +29,9 @@ namespace com.norriria.gameworks
 
         public static T PerformUsingReadLock<T>(this ReaderWriterLockSlim readerWriterLockSlim, Func<T> action)
         {
+            readerWriterLockSlim.EnterReadLock();
             try
             {
-                readerWriterLockSlim.EnterReadLock();
                 return action();
             }
             finally
@@ -42,9 +42,9 @@ namespace com.norriria.gameworks
 
         public static void PerformUsingWriteLock(this ReaderWriterLockSlim readerWriterLockSlim, Action action)
         {
+            readerWriterLockSlim.EnterWriteLock();
             try
             {
-                readerWriterLockSlim.EnterWriteLock();
                 action();
             }
             finally
@@ -55,9 +55,9 @@ namespace com.norriria.gameworks
 
         public static T PerformUsingWriteLock<T>(this ReaderWriterLockSlim readerWriterLockSlim, Func<T> action)
         {
+            readerWriterLockSlim.EnterWriteLock();
             try
             {
-                readerWriterLockSlim.EnterWriteLock();
                 return action();
             }
             finally
@@ -72,9 +72,9 @@ namespace com.norriria.gameworks
         /// </summary>
         public static void PerformUsingUpgradeableReadLock(this ReaderWriterLockSlim readerWriterLockSlim, Action action)
         {
+            readerWriterLockSlim.EnterUpgradeableReadLock();
             try
             {
-                readerWriterLockSlim.EnterUpgradeableReadLock();
                 action();
             }
             finally
@@ -85,9 +85,9 @@ namespace com.norriria.gameworks
 
         public static T PerformUsingUpgradeableReadLock<T>(this ReaderWriterLockSlim readerWriterLockSlim, Func<T> action)
         {
+            readerWriterLockSlim.EnterUpgradeableReadLock();
             try
             {
-                readerWriterLockSlim.EnterUpgradeableReadLock();
                 return action();
             }
             finally

@@ -130,6 +130,10 @@ namespace com.norriria.gameworks
                             onSuccess(parent, tex);
                             
                         }
+                        else
+                        {
+                            onFail("status " + resp.StatusCode);
+                        }
                         break;
 
                     // The request finished with an unexpected error. The request's Exception property may contain more info about the error.

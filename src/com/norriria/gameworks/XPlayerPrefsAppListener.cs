@@ -33,11 +33,15 @@ namespace com.norriria.gameworks
         }
 
         /// <summary>
-        /// Only records the state; the save happens on focus loss.
+        /// Saves when the pause comes after the focus loss (as on Android); otherwise focus loss saves.
         /// </summary>
         void OnApplicationPause(bool state)
         {
             isPause = state;
+            if (isPause && !isFocus)
+            {
+                NormalSave();
+            }
         }
 
         void OnApplicationFocus(bool state)
@@ -47,7 +51,7 @@ namespace com.norriria.gameworks
             {
             }
 
-            // Saves only when the app is both paused and unfocused. Quitting always calls Save,
+            // Saves when the app is both paused and unfocused. Quitting always calls Save,
             // which still skips if nothing changed.
             if (isPause && !isFocus)
             {

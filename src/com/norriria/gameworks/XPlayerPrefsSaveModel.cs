@@ -419,14 +419,16 @@ namespace com.norriria.gameworks
                     // write leaves a backup matching this save.
                     PlayerPrefs.SetString(saveName + BK_SUFFIX, EncodeBase64(chunkdata));
                     PlayerPrefs.Save();
-                    FileStream fs = File.OpenWrite(sfile);
-                    fs.Seek(0, SeekOrigin.Begin);
-                    // OpenWrite does not truncate. Without SetLength(0), a shorter save would
-                    // leave old bytes after the new data.
-                    fs.SetLength(0);
-                    fs.Write(chunkdata, 0, chunkdata.Length);
-                    fs.Flush();
-                    fs.Close();
+                    using (FileStream fs = File.OpenWrite(sfile))
+                    {
+                        fs.Seek(0, SeekOrigin.Begin);
+                        // OpenWrite does not truncate. Without SetLength(0), a shorter save would
+                        // leave old bytes after the new data.
+                        fs.SetLength(0);
+                        fs.Write(chunkdata, 0, chunkdata.Length);
+                        fs.Flush();
+                        fs.Close();
+                    }
 
                     inFSWrite = false;
                     onComplete();
@@ -585,6 +587,7 @@ namespace com.norriria.gameworks
                         vector3Pool = model.vector3Pool;
                     }
                 }
+                isLoaded = true;
             }
             catch (Exception ex)
             {

@@ -163,9 +163,9 @@ namespace com.norriria.gameworks.webview {
                 
                 this.isClickable = false;
                 if (this.transform != null) {
-                    // DestroyImmediate removes the panel within the same call, so nothing of it
-                    // remains after the close callback.
-                    UnityEngine.Object.DestroyImmediate(this.transform.gameObject);
+                    // DestroyImmediate removes the panel and the root it was shown under within the
+                    // same call, so nothing of it remains after the close callback.
+                    UnityEngine.Object.DestroyImmediate(this.transform.root.gameObject);
                 }
             }
         }
@@ -369,9 +369,9 @@ namespace com.norriria.gameworks.webview {
         /// <param name="url"></param>
         public static void openHPLink(string url)
         {
-            // In the editor the URL opens directly; elsewhere it goes through the Java class, so
-            // on iOS that call fails and is only logged.
-            if (Application.isEditor)
+            // In the editor and on iOS the URL opens directly; on Android it goes through the Java
+            // class.
+            if (Application.isEditor || Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 Application.OpenURL(url);
                 return;
