@@ -38,20 +38,20 @@ public class StageTests : GameTest
     void ToTheLake()
     {
         Arrow("LeftButton", gm.OnClickLeftButton);
-        Loaded<Room2Controller>(gm.room, RoomTests1.Hidden2);
+        Loaded<Room2Controller>(gm.room, Room1To5Tests.Hidden2);
         Arrow("LeftButton", gm.OnClickLeftButton);
-        Loaded<Room1Controller>(gm.room, RoomTests1.Hidden1);
+        Loaded<Room1Controller>(gm.room, Room1To5Tests.Hidden1);
     }
 
     /// <summary>From the lake right to the snow mountain and through its hole into the cave (room 4).</summary>
     void ToTheCave()
     {
         Arrow("RightButton", gm.OnClickRightButton);
-        Loaded<Room2Controller>(gm.room, RoomTests1.Hidden2);
+        Loaded<Room2Controller>(gm.room, Room1To5Tests.Hidden2);
         Arrow("RightButton", gm.OnClickRightButton);
-        Loaded<Room3Controller>(gm.room, RoomTests1.Hidden3);
+        Loaded<Room3Controller>(gm.room, Room1To5Tests.Hidden3);
         Tap("SnowMountainHole");
-        Loaded<Room4Controller>(gm.room, RoomTests1.Hidden4);
+        Loaded<Room4Controller>(gm.room, Room1To5Tests.Hidden4);
     }
 
     [Fact]
@@ -59,20 +59,20 @@ public class StageTests : GameTest
     {
         gm = GameScene.Game(3);
         UserData.SetInt("OpenStage", 3);
-        Loaded<Room4Controller>(gm.room, RoomTests1.Hidden4);
+        Loaded<Room4Controller>(gm.room, Room1To5Tests.Hidden4);
         Tap("Fire");
         gm.HideTapText();
         Bag(7);
         Tap("Hole");
         gm.HideTapText();
         Tap("HoleShine");
-        Loaded<Room5Controller>(gm.room, RoomTests1.Hidden5);
+        Loaded<Room5Controller>(gm.room, Room1To5Tests.Hidden5);
         foreach (string door in new[] { "Right", "Left", "Left", "Right" })
         {
             Tap(door);
-            if (UserData.nowRoomNumber == 5) Loaded<Room5Controller>(gm.room, RoomTests1.Hidden5);
+            if (UserData.nowRoomNumber == 5) Loaded<Room5Controller>(gm.room, Room1To5Tests.Hidden5);
         }
-        string[] hidden6 = RoomTests2.Hidden6.Split(' ');
+        string[] hidden6 = Room6To11Tests.Hidden6.Split(' ');
         Loaded<Room6Controller>(gm.room, hidden6);
         Tap("Blanket");
         gm.HideTapText();
@@ -87,11 +87,11 @@ public class StageTests : GameTest
         gm.HideTapText();
         Assert.True(GameScene.InBag(8) && GameScene.InBag(9));
         Arrow("DownButton", gm.OnClickDownButton);
-        Loaded<Room5Controller>(gm.room, RoomTests1.Hidden5);
+        Loaded<Room5Controller>(gm.room, Room1To5Tests.Hidden5);
         Arrow("DownButton", gm.OnClickDownButton);
-        Loaded<Room4Controller>(gm.room, RoomTests1.Hidden4);
+        Loaded<Room4Controller>(gm.room, Room1To5Tests.Hidden4);
         Arrow("DownButton", gm.OnClickDownButton);
-        Loaded<Room3Controller>(gm.room, RoomTests1.Hidden3);
+        Loaded<Room3Controller>(gm.room, Room1To5Tests.Hidden3);
         Tap("Scarf");
         gm.HideTapText();
         ToTheLake();
@@ -117,7 +117,7 @@ public class StageTests : GameTest
         Assert.False(UserData.showPopup);
 
         Arrow("DownButton", gm.OnClickDownButton);
-        Loaded<Room3Controller>(gm.room, RoomTests1.Hidden3);
+        Loaded<Room3Controller>(gm.room, Room1To5Tests.Hidden3);
         ToTheLake();
         Tap("LakeHole2");
         Loaded<DetailLakeHoleController>(gm.detail, new[] { "FishShadow", "Fishing", "Hit", "Key", "MoldKey1", "MoldKey2", "MoldKey3", "MoldKey4" });
@@ -127,7 +127,7 @@ public class StageTests : GameTest
         Tap("Fish");
         gm.HideTapText();
         Tap("ButtonBatsu", 2);
-        Loaded<Room1Controller>(gm.room, RoomTests1.Hidden1);
+        Loaded<Room1Controller>(gm.room, Room1To5Tests.Hidden1);
         ToTheCave();
         Bag(12);
         Tap("Fire");
@@ -141,9 +141,9 @@ public class StageTests : GameTest
         result.OnClickButtonNext();
         EngineHost.Frame();
         gm = GameScene.Game(4);
-        Loaded<Room4Controller>(gm.room, RoomTests1.Hidden4);
+        Loaded<Room4Controller>(gm.room, Room1To5Tests.Hidden4);
         Arrow("DownButton", gm.OnClickDownButton);
-        Loaded<Room3Controller>(gm.room, RoomTests1.Hidden3);
+        Loaded<Room3Controller>(gm.room, Room1To5Tests.Hidden3);
     }
 
     [Fact]

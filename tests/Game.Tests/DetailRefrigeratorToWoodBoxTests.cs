@@ -9,7 +9,7 @@ using Xunit;
 /// Close-ups and puzzles (refrigerator to wood box), each opened from its room through
 /// GameManager.ShowDetail on the stage and room that lead to it.
 /// </summary>
-public class DetailTests2 : GameTest
+public class DetailRefrigeratorToWoodBoxTests : GameTest
 {
     GameManager gm;
 

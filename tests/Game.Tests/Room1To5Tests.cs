@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Rooms 1 to 5 (stages 1 to 4), each put in place as its prefab would be.</summary>
-public class RoomTests1 : GameTest
+public class Room1To5Tests : GameTest
 {
     GameManager gm;
     Component room;

@@ -5,7 +5,7 @@ using Xunit;
 using K = FlagModel.Key;
 
 /// <summary>Rooms 6 to 11 on their stages: objects by stage and flags, items taken and used, close-ups and moves.</summary>
-public class RoomTests2 : GameTest
+public class Room6To11Tests : GameTest
 {
     GameManager gm;
     GameObject r;

@@ -5,10 +5,10 @@ using Xunit;
 using K = FlagModel.Key;
 
 /// <summary>
-/// Close-ups and puzzles (first half): each opened from its room through GameManager.ShowDetail,
+/// Close-ups and puzzles (bath statue to raccoon dog): each opened from its room through GameManager.ShowDetail,
 /// worked by taps on the objects the controller wires, and closed with its close button.
 /// </summary>
-public class DetailTests1 : GameTest
+public class DetailBathToRaccoonDogTests : GameTest
 {
     GameManager gm;
     Component d;
