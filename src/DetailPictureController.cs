@@ -120,8 +120,7 @@ public class DetailPictureController : LayoutController
     /// </summary>
     void PictureAnimation(float _direction)
     {
-        Sequence seq;
-        seq = DOTween.Sequence()
+        DOTween.Sequence()
             .OnStart(() => { return; })
             .Append(pictureTF.DORotate(new Vector3(0,0,_direction), 0.2f))
             .Append(pictureTF.DORotate(new Vector3(0,0,0), 0.2f))

@@ -138,7 +138,7 @@ public class DetailTransceiverQuestController : LayoutController
 	private void AnswerCheck()
 	{
 		// Outside stage 7 the OK button does nothing, not even a failure message.
-		if (UserData.nowStageNumber != 7) return;
+		if (UserData.nowStageNumber != Const.End_StageNumber) return;
 		for (int i = 0; i <= answer.Length - 1; i++)
 		{
 			if (!correctAnswer[i].Equals(answer[i]))

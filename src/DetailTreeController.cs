@@ -47,7 +47,7 @@ public class DetailTreeController : LayoutController
 			case 5:
 				roomGO["Dirt2"].SetActive(true);
 				break;
-			case 7:
+			case Const.End_StageNumber:
 				roomGO["Dirt4"].SetActive(true);
 				break;
 			default:

@@ -25,21 +25,21 @@ public class Room11Controller : LayoutController
 		// 絵
 		ClickEvent.SetOnClickEvent(roomGO["Picture"], () =>
 		{
-			if (UserData.nowStageNumber != 7) return;
+			if (UserData.nowStageNumber != Const.End_StageNumber) return;
 			gameManager.ShowDetail("Picture");
 		});
 
 		// 食いかけタヌキ
 		ClickEvent.SetOnClickEvent(roomGO["RaccoonDog"], () =>
 		{
-			if (UserData.nowStageNumber != 7) return;
+			if (UserData.nowStageNumber != Const.End_StageNumber) return;
 			gameManager.ShowDetail("RaccoonDog");
 		});
 
 		// 本棚（クエスト）
 		ClickEvent.SetOnClickEvent(roomGO["DoorClose"], () =>
 		{
-			if (UserData.nowStageNumber != 7) return;
+			if (UserData.nowStageNumber != Const.End_StageNumber) return;
 			gameManager.ShowDetail("ShelfQuest");
 		});
 
@@ -54,7 +54,7 @@ public class Room11Controller : LayoutController
 		// 手紙、トランシーバー、発光パネルセット
 		ClickEvent.SetOnClickEvent(roomGO["Transceiver"], () =>
 		{
-			if (UserData.nowStageNumber != 7) return;
+			if (UserData.nowStageNumber != Const.End_StageNumber) return;
 			gameManager.ShowDetail("TransceiverQuest");
 		});
 
@@ -106,11 +106,11 @@ public class Room11Controller : LayoutController
 		// after this.
 		switch (_stageNumber)
 		{
-			case 6:
+			case Const.StartChallenge_StageNumber:
 				roomGO["Mouse"].SetActive(true);
 				roomGO["Tape"].SetActive(true);
 				break;
-			case 7:
+			case Const.End_StageNumber:
 				roomGO["DeskSlide2"].SetActive(true);
 				roomGO["DeskQuest"].SetActive(false);
 				roomGO["Cat"].SetActive(true);
@@ -126,7 +126,7 @@ public class Room11Controller : LayoutController
 	{
 		switch (_stageNumber)
 		{
-			case 6:
+			case Const.StartChallenge_StageNumber:
 				if (FlagModel.GetFlag(FlagModel.Key.GetItemTape))
 				{
 					roomGO["Tape"].SetActive(false);
@@ -146,7 +146,7 @@ public class Room11Controller : LayoutController
 					roomGO["DeskSlide2"].SetActive(true);
 				}
 				break;
-			case 7:
+			case Const.End_StageNumber:
 				if (FlagModel.GetFlag(FlagModel.Key.ShelfQuestClear))
 				{
 					roomGO["DoorClose"].SetActive(false);
@@ -212,7 +212,7 @@ public class Room11Controller : LayoutController
 			return;
 		}
 
-		gameManager.GetItem(22, true);
+		gameManager.GetItem(Const.ITEM_LIGHTER, true);
 		FlagModel.SetFlag(FlagModel.Key.GetItemLighter, true);
 		gameManager.ShowTapText("GetItemLighter");
 		ChangeImagesByFlag(UserData.nowStageNumber);
@@ -227,7 +227,7 @@ public class Room11Controller : LayoutController
 			return;
 		}
 
-		gameManager.GetItem(34, true);
+		gameManager.GetItem(Const.ITEM_POT, true);
 		FlagModel.SetFlag(FlagModel.Key.GetItemPot, true);
 		gameManager.ShowTapText("GetItemPot");
 		ChangeImagesByFlag(UserData.nowStageNumber);

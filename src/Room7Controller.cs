@@ -32,7 +32,7 @@ public class Room7Controller : LayoutController
         childRedTF = roomGO["ChildRed" + UserData.nowStageNumber].transform;
         bossTF = roomGO["BossSnow"].transform;
 
-        if (UserData.nowStageNumber == 6)
+        if (UserData.nowStageNumber == Const.StartChallenge_StageNumber)
         {
             // Only stage 6 paths (ChangeImagesByFlag case 6 and ChildAnimation) swap these
             // sprites, so the renderers are fetched only here.
@@ -129,13 +129,13 @@ public class Room7Controller : LayoutController
             case 5:
                 roomGO["Stage5"].SetActive(true);
                 break;
-            case 6:
+            case Const.StartChallenge_StageNumber:
                 roomGO["Stage6"].SetActive(true);
                 // The bubble starts hidden so that the first tap on the children shows it and the
                 // next tap hides it again (see UseItemMeat).
                 roomGO["FukidashiMeat"].SetActive(false);
                 break;
-            case 7:
+            case Const.End_StageNumber:
                 roomGO["Stage7"].SetActive(true);
                 break;
             default:
@@ -155,7 +155,7 @@ public class Room7Controller : LayoutController
                     roomGO["Nuts"].SetActive(false);
                 }
                 break;
-            case 6:
+            case Const.StartChallenge_StageNumber:
                 if (FlagModel.GetFlag(FlagModel.Key.UseItemMeat))
                 {
                     roomGO["ChildCollider"].SetActive(false);
@@ -183,7 +183,7 @@ public class Room7Controller : LayoutController
                     roomGO["BossSnowSt6"].SetActive(false);
                 }
                 break;
-            case 7:
+            case Const.End_StageNumber:
                 if (FlagModel.GetFlag(FlagModel.Key.UseItemKnit))
                 {
                     roomGO["Kago"].SetActive(false);
@@ -281,7 +281,7 @@ public class Room7Controller : LayoutController
     private void UseItemMeat()
     {
         // 23 is the meat's id. With any other item selected, the tap only toggles the hint bubble.
-        if (UserData.selectedItem != 23)
+        if (UserData.selectedItem != Const.ITEM_MEAT)
         {
             if(!roomGO["FukidashiMeat"].activeInHierarchy){
                 roomGO["FukidashiMeat"].SetActive(true);
@@ -361,7 +361,7 @@ public class Room7Controller : LayoutController
         }
         
         // 24 is the log's item id.
-        gameManager.GetItem(24 , true);
+        gameManager.GetItem(Const.ITEM_RATTANROD, true);
         FlagModel.SetFlag(FlagModel.Key.GetItemLog, true);
         gameManager.ShowTapText("GetItemLog");
         
@@ -404,7 +404,7 @@ public class Room7Controller : LayoutController
     private void UseItemKnit()
     {
         // 27 is the knit's id. Any other selection is ignored.
-        if (UserData.selectedItem != 27)
+        if (UserData.selectedItem != Const.ITEM_KNIT)
         {
             return;
         }
@@ -443,7 +443,7 @@ public class Room7Controller : LayoutController
     private void UseItemCheeseFondue()
     {
         // 31 is the fondue's id. Tapping with anything else makes the reindeer dodge instead.
-        if (UserData.selectedItem != 31)
+        if (UserData.selectedItem != Const.ITEM_CHEESE_FONDUE)
         {
             ReindeerEscapeAnimation();
             return;

@@ -169,10 +169,10 @@ public class Room8Controller : LayoutController
                 roomGO["DoorClose"].SetActive(true);
                 roomGO["Cat"].SetActive(true);
                 break;
-            case 6:
+            case Const.StartChallenge_StageNumber:
                 roomGO["DoorOpen"].SetActive(true);
                 break;
-            case 7:
+            case Const.End_StageNumber:
                 roomGO["DoorOpen"].SetActive(true);
                 break;
             default:
@@ -237,14 +237,14 @@ public class Room8Controller : LayoutController
                 }
 
                 break;
-            case 6:
+            case Const.StartChallenge_StageNumber:
                 //煙
                 if (FlagModel.GetFlag(FlagModel.Key.UseItemLighter))
                 {
                     roomGO["Smoke1"].SetActive(true);
                 }
                 break;
-            case 7:
+            case Const.End_StageNumber:
                 //そり運びことり壊した時の処理
                 if (FlagModel.GetFlag(FlagModel.Key.UseItemSledBreak))
                 {

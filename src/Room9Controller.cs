@@ -26,7 +26,7 @@ public class Room9Controller : LayoutController {
         // The statue quest opens only on stage 6 and only until it is cleared.
         ClickEvent.SetOnClickEvent(roomGO["Base"], () => {
             if (FlagModel.GetFlag(FlagModel.Key.BathStatueQuestClear)) return;
-            if (UserData.nowStageNumber != 6) return;
+            if (UserData.nowStageNumber != Const.StartChallenge_StageNumber) return;
             gameManager.ShowDetail("BathStatueQuest");
         });
 
@@ -59,7 +59,7 @@ public class Room9Controller : LayoutController {
         });
 
         ClickEvent.SetOnClickEvent(roomGO["Boss"], () => {
-            if (UserData.nowStageNumber == 6) {
+            if (UserData.nowStageNumber == Const.StartChallenge_StageNumber) {
                 // On stage 6 the boss text is skipped once OnClickBossR9St6 is set, so a set flag
                 // makes the click do nothing.
                 if (FlagModel.GetFlag(FlagModel.Key.OnClickBossR9St6)) return;
@@ -99,12 +99,12 @@ public class Room9Controller : LayoutController {
                 roomGO["StatueSnow"].SetActive(true);
                 roomGO["Pachinko"].SetActive(true);
                 break;
-            case 6:
+            case Const.StartChallenge_StageNumber:
                 roomGO["Snow"].SetActive(true);
                 roomGO["StatueSnow"].SetActive(true);
                 roomGO["Cat1"].SetActive(true);
                 break;
-            case 7:
+            case Const.End_StageNumber:
                 roomGO["Steam"].SetActive(true);
                 roomGO["Boss"].SetActive(true);
                 roomGO["Mouse"].SetActive(true);
@@ -128,7 +128,7 @@ public class Room9Controller : LayoutController {
             case 5:
                 if (FlagModel.GetFlag(FlagModel.Key.GetItemPachinko)) roomGO["Pachinko"].SetActive(false);
                 break;
-            case 6:
+            case Const.StartChallenge_StageNumber:
                 if (FlagModel.GetFlag(FlagModel.Key.OnWaterSound)) {
                     roomGO["StatueSnow"].SetActive(false);
                     roomGO["StatueWater"].SetActive(true);
@@ -144,7 +144,7 @@ public class Room9Controller : LayoutController {
                     roomGO["SledBreak1"].SetActive(true);
                 }
                 break;
-            case 7:
+            case Const.End_StageNumber:
                 if (FlagModel.GetFlag(FlagModel.Key.GetItemSledBreak)) roomGO["SledBreak2"].SetActive(false);
                 if (FlagModel.GetFlag(FlagModel.Key.UseItemKago)) roomGO["Kago"].SetActive(true);
                 break;
@@ -220,7 +220,7 @@ public class Room9Controller : LayoutController {
             return;
         }
 
-        gameManager.GetItem(25, true);
+        gameManager.GetItem(Const.ITEM_SLED_BREAK, true);
         FlagModel.SetFlag(FlagModel.Key.GetItemSledBreak, true);
         gameManager.ShowTapText("GetItemSledBreak");
         ChangeImagesByFlag(UserData.nowStageNumber);
@@ -284,7 +284,7 @@ public class Room9Controller : LayoutController {
             return;
         }
 
-        gameManager.GetItem(30, true);
+        gameManager.GetItem(Const.ITEM_CHEESE_BLACK, true);
         FlagModel.SetFlag(FlagModel.Key.GetItemCheese, true);
         gameManager.ShowTapText("GetItemCheese");
         ChangeImagesByFlag(UserData.nowStageNumber);
