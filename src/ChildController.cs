@@ -18,7 +18,7 @@ public class ChildController : MonoBehaviour
     void Start()
     {
         // Animates only on stage 7; elsewhere the child stays still.
-        if(UserData.nowStageNumber != 7) return;
+        if(UserData.nowStageNumber != Const.End_StageNumber) return;
 
         // A random start delay of 1 to 5 seconds keeps several children out of step.
         waitTime = UnityEngine.Random.Range(1f, 5f);

@@ -144,8 +144,8 @@ public class GameManager : LayoutController
 				UserData.nowRoomNumber = 4;
 				break;
 			case 5:
-            case 6:
-            case 7:
+            case Const.StartChallenge_StageNumber:
+            case Const.End_StageNumber:
 				UserData.nowRoomNumber = 8;
 				break;
 		}
@@ -375,8 +375,7 @@ public class GameManager : LayoutController
         // not a slot was found.
         notShowPopup = false;
 
-        // ItemMax is tied to the literal 6 rather than maxItemCount.
-        if(UserData.GetInt("ItemCount")==6){
+        if(UserData.GetInt("ItemCount")==maxItemCount){
             FlagModel.SetFlag(FlagModel.Key.ItemMax, true);
         }
     }
@@ -389,7 +388,7 @@ public class GameManager : LayoutController
     }
 
     // アイテムを使用する
-    public void UseItem(bool lostItem = false)
+    public void UseItem(bool keepItem = false)
     {
         // アイテムを持っていない時は戻る
         if (UserData.selectedItem == 0)
@@ -397,7 +396,7 @@ public class GameManager : LayoutController
             return;
         }
         // false (the default, and what every caller passes) uses the item up; true only deselects it
-        if (!lostItem)
+        if (!keepItem)
         {
             LostItem(UserData.selectedItem);
         }

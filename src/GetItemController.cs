@@ -69,13 +69,13 @@ public class GetItemController : LayoutController
 			case 11:
 				gameManager.ShowTapText("SynthesisItemFishingSet");
 				break;
-			case 5:
+			case Const.ITEM_FIREWOOD_2:
 				gameManager.ShowTapText("SynthesisItemFireWood");
 				break;
 			case 18:
 				gameManager.ShowTapText("SynthesisItemPachinkoSet");
 				break;
-			case 33:
+			case Const.ITEM_REMOVAL:
 				gameManager.ShowTapText("SynthesisItemMemo");
 				break;
 		}

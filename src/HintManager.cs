@@ -91,7 +91,7 @@ public class HintManager : LayoutController{
                 return 14;
             }
         }
-        if (UserData.nowStageNumber == 6) {
+        if (UserData.nowStageNumber == Const.StartChallenge_StageNumber) {
             if (FlagModel.GetFlag(FlagModel.Key.SlideQuestClear) == false) {
                 return 15;
             }
@@ -105,7 +105,7 @@ public class HintManager : LayoutController{
                 return 18;
             }
         }
-        if (UserData.nowStageNumber == 7) {
+        if (UserData.nowStageNumber == Const.End_StageNumber) {
             if (FlagModel.GetFlag(FlagModel.Key.UseItemSledBreak) == false) {
                 return 19;
             }

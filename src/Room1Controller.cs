@@ -164,7 +164,7 @@ public class Room1Controller : LayoutController
 	private void UseItemAx()
 	{
 		// Any item other than 4 shows the hint and changes nothing.
-		if(UserData.selectedItem != 4)
+		if(UserData.selectedItem != Const.ITEM_AX)
 		{
 			gameManager.ShowTapText("UseItemAxBefore");
 			return;
@@ -188,7 +188,7 @@ public class Room1Controller : LayoutController
 			gameManager.IsItemMax();
 		else
 		{
-			gameManager.GetItem(5, true);
+			gameManager.GetItem(Const.ITEM_FIREWOOD_2, true);
 			FlagModel.SetFlag(FlagModel.Key.GetItemFireWood1, true);
 			gameManager.ShowTapText("GetItemFireWood");
 			UserData.isAnimation = false;

@@ -248,7 +248,7 @@ public class Room4Controller : LayoutController
             gameManager.IsItemMax();
             return;
         }
-        gameManager.GetItem(4, true);
+        gameManager.GetItem(Const.ITEM_AX, true);
         FlagModel.SetFlag(FlagModel.Key.GetItemAx1, true);
         gameManager.ShowTapText("GetItemAx");
         ChangeImagesByFlag(UserData.nowStageNumber);
@@ -257,7 +257,7 @@ public class Room4Controller : LayoutController
     private void UseItemFireWood()
     {
         // Item 5 is firewood. Holding the match (3) gives a hint that the wood goes first.
-        if (UserData.selectedItem != 5)
+        if (UserData.selectedItem != Const.ITEM_FIREWOOD_2)
         {
             if (UserData.selectedItem == 3) // マッチを持ってるとき
             {
