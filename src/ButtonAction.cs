@@ -13,7 +13,7 @@ public class ButtonAction : MonoBehaviour{
 
 	void Awake () {
         if (actionType == 0) {
-            ActionType();
+            ActionType0();
         }
         else if (actionType == 1) {
             ActionType1();
@@ -26,7 +26,7 @@ public class ButtonAction : MonoBehaviour{
         }
     }
 
-    void ActionType () {
+    void ActionType0 () {
         // scale is meant in large units; pressing shrinks it by 10 and releasing restores it, e.g.
         // 100 goes to 90.
         float smallScale = scale - 10f;

@@ -25,8 +25,8 @@ public class CanvasSizeAjust : MonoBehaviour
     {
         canvas = GetComponent<CanvasScaler>();
 
-        float sh = (float)Screen.width / (float)Screen.height;
-        if (sh <= 0.55)
+        float aspect = (float)Screen.width / Screen.height;
+        if (aspect <= 0.55)
         {
             canvas.matchWidthOrHeight = 0.0f;
         }

@@ -105,12 +105,12 @@ public class ClickEvent
         }
         // Release uses OnPointerUpEvent. The handler is keyed by uniqueId in the same way as the
         // other events.
-        OnPointerUpEvent onPress = obj.GetComponent<OnPointerUpEvent>();
-        if (onPress == null)
+        OnPointerUpEvent onRelease = obj.GetComponent<OnPointerUpEvent>();
+        if (onRelease == null)
         {
-            onPress = obj.AddComponent<OnPointerUpEvent>();
+            onRelease = obj.AddComponent<OnPointerUpEvent>();
         }
-        onPress.action[uniqueId] = action;
-        onPress.enableChainClick = enableChainClick;
+        onRelease.action[uniqueId] = action;
+        onRelease.enableChainClick = enableChainClick;
     }
 }

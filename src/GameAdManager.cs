@@ -159,10 +159,9 @@ public class GameAdManager : SingletonMono<GameAdManager>
     public bool CheckInterstitialTime()
     {
         int inst_interval = XPlayerPrefs.GetInt("inst_interval", 60);
-        float inst_interval2 = inst_interval;
         // Unscaled time keeps the cooldown running while the game is paused with timeScale 0.
         float t = Time.unscaledTime;
-        if(t - mTimeLock > inst_interval2)
+        if(t - mTimeLock > inst_interval)
         {
             mTimeLock = t;
             return true;

@@ -254,8 +254,7 @@ public class UserData : MonoBehaviour {
 
     // プレイヤーに Bool値を設定
     private static bool GetBool(string key, bool defalutValue) {
-        int i = PlayerPrefs.GetInt(key, defalutValue ? 1 : 0);
-        return i == 1;
+        return PlayerPrefs.GetInt(key, defalutValue ? 1 : 0) == 1;
     }
     private static void SetBool(string key, bool value) {
         PlayerPrefs.SetInt(key, (value) ? 1 : 0);

@@ -88,8 +88,7 @@ public class WelletecRec : MonoBehaviour {
 	}
 
 	public static void  ShowWelletecAd(){
-		string appName = GameConsts.BUNDLE_ID;
-		com.norriria.gameworks.webview.SimpleWebview.ShowWebviewInformation (appName, SingletonMono<GameworksTrackerMgr>.Instance.GetChannelID(),Application.platform,
+		com.norriria.gameworks.webview.SimpleWebview.ShowWebviewInformation (GameConsts.BUNDLE_ID, SingletonMono<GameworksTrackerMgr>.Instance.GetChannelID(),Application.platform,
 			delegate() {
 			});
 	}
