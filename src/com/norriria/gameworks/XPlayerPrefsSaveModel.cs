@@ -449,10 +449,9 @@ namespace com.norriria.gameworks
             return Convert.ToBase64String(bytes);
         }
 
-        private static byte[] DecodeBase64(string result)
+        private static byte[] DecodeBase64(string base64)
         {
-            byte[] bytes = Convert.FromBase64String(result);
-            return bytes;
+            return Convert.FromBase64String(base64);
         }
 
         /// <summary>
@@ -467,11 +466,11 @@ namespace com.norriria.gameworks
             isChanged = true;
             try
             {
-                var backkey = PlayerPrefs.GetString(fileName, "JTdCJTdE");
+                var backupBase64 = PlayerPrefs.GetString(fileName, "JTdCJTdE");
                 UTF8Encoding bencoding = new UTF8Encoding(false);
-                if (!string.IsNullOrEmpty(backkey))
+                if (!string.IsNullOrEmpty(backupBase64))
                 {
-                    byte[] b64s = XPlayerPrefsSaveModel.DecodeBase64(backkey);
+                    byte[] backupChunk = XPlayerPrefsSaveModel.DecodeBase64(backupBase64);
 
                     string magic = string.Empty;
                     string magicData = string.Empty;
@@ -480,12 +479,12 @@ namespace com.norriria.gameworks
                     byte[] bits = new byte[0];
 
                     // Shorter than the 16-byte header, so there is nothing to restore.
-                    if (b64s.Length < 16)
+                    if (backupChunk.Length < 16)
                     {
                         isLoaded = true;
                         return;
                     }
-                    var ms = new MemoryStream(b64s);
+                    var ms = new MemoryStream(backupChunk);
                     using (BinaryReader br = new BinaryReader(ms))
                     {
                         br.BaseStream.Seek(0, SeekOrigin.Begin);
@@ -494,14 +493,14 @@ namespace com.norriria.gameworks
                         dataCrc = br.ReadInt32();
                         length = br.ReadInt32();
                         bits = br.ReadBytes(length);
-                        var lastCrc = CRC32.GetCrc32(bits);
+                        var payloadCrc = CRC32.GetCrc32(bits);
                         if (!magic.Equals("SAVE") || !magicData.Equals("DATA"))
                         {
                             isLoaded = true;
                             return;
                         }
 
-                        if (lastCrc != dataCrc)
+                        if (payloadCrc != dataCrc)
                         {
                             isLoaded = true;
                             return;
@@ -563,7 +562,7 @@ namespace com.norriria.gameworks
                         dataCrc = br.ReadInt32();
                         length = br.ReadInt32();
                         bits = br.ReadBytes(length);
-                        var lastCrc = CRC32.GetCrc32(bits);
+                        var payloadCrc = CRC32.GetCrc32(bits);
                         if (!magic.Equals("SAVE") || !magicData.Equals("DATA"))
                         {
                             isLoaded = true;
@@ -571,7 +570,7 @@ namespace com.norriria.gameworks
                             return;
                         }
 
-                        if (lastCrc != dataCrc)
+                        if (payloadCrc != dataCrc)
                         {
                             isLoaded = true;
                             LoadFromBackup(path, fileName);

@@ -177,8 +177,7 @@ namespace com.norriria.gameworks
         public static int GetInt(string key)
         {
             PreCheckSaveData();
-            int defaultValue = 0;
-            return saveModel.GetInt(key, defaultValue);
+            return saveModel.GetInt(key, 0);
         }
 
         public static void SetFloat(string key, float value)
@@ -199,8 +198,7 @@ namespace com.norriria.gameworks
 
         public static float GetFloat(string key)
         {
-            var defaultValue = 0.0f;
-            return GetFloat(key, defaultValue);
+            return GetFloat(key, 0.0f);
         }
 
         public static void SetString(string key, string value)
@@ -219,8 +217,7 @@ namespace com.norriria.gameworks
         /// </summary>
         public static string GetString(string key)
         {
-            var defaultValue = string.Empty;
-            return GetString(key, defaultValue);
+            return GetString(key, string.Empty);
         }
 
 
