@@ -16,7 +16,7 @@ namespace com.norriria.gameworks.webview {
         RawImage webTexture;
         string pUrl;
         string textureUrl;
-        static float invertTime = 0.5f;
+        static float clickInterval = 0.5f;
         /// <summary>
         /// Tiles are always 800 units wide, and their height follows the image's aspect ratio.
         /// </summary>
@@ -49,7 +49,7 @@ namespace com.norriria.gameworks.webview {
         public void OnPointerClick(PointerEventData eventData) {
             var t = Time.time;
             // 防止0.5秒内重复点击
-            if (t - lastTime < invertTime) return;
+            if (t - lastTime < clickInterval) return;
             lastTime = t;
 
             
@@ -61,14 +61,14 @@ namespace com.norriria.gameworks.webview {
 
             // The scheme check ignores case, but the link is opened exactly as given; other
             // schemes are ignored.
-            var loPuri = pUrl.ToLower();
-            if (loPuri.StartsWith("http://") || loPuri.StartsWith("https://")
-                                             || loPuri.StartsWith("market://")
-                                             || loPuri.StartsWith("itms-apps://")
-                                             || loPuri.StartsWith("itms://")
+            var lowerUrl = pUrl.ToLower();
+            if (lowerUrl.StartsWith("http://") || lowerUrl.StartsWith("https://")
+                                             || lowerUrl.StartsWith("market://")
+                                             || lowerUrl.StartsWith("itms-apps://")
+                                             || lowerUrl.StartsWith("itms://")
             ) {
                 SimpleWebview.openHPLink(pUrl);
-            } else if (loPuri.StartsWith("weixin://")) {
+            } else if (lowerUrl.StartsWith("weixin://")) {
                 SimpleWebview.openHPLink(pUrl);
             }
         }
@@ -76,11 +76,11 @@ namespace com.norriria.gameworks.webview {
         public void HttpFetch(SimpleWebview.WebAdInfo.AdItem item) {
             // The tile stays hidden until its image arrives; if the download fails, it stays
             // hidden for good.
-            WelletecAdAdc.HTTPFetchTexture(this.gameObject, item.Image, (parent, p) => {
+            WelletecAdAdc.HTTPFetchTexture(this.gameObject, item.Image, (parent, texture) => {
                 try {
                     if (parent != null) {
                         parent.SetActive(true);
-                        parent.GetComponent<GViewButton>().SetWebData(p, item.Link);
+                        parent.GetComponent<GViewButton>().SetWebData(texture, item.Link);
                     }
                 } catch (System.Exception) {
                 }
@@ -137,10 +137,10 @@ namespace com.norriria.gameworks.webview {
         List<GViewButton> viewButtons = new List<GViewButton>();
         private void Awake() {
             this.CloseButton.onClick.AddListener(OnCloseButton_Clicked);
-            var cv2 = WebviewCanvas.GetComponent<CanvasGroup>();
+            var canvasGroup = WebviewCanvas.GetComponent<CanvasGroup>();
             // The canvas starts hidden; it is only shown by the animator after the ad data
             // arrives.
-            cv2.alpha = 0;
+            canvasGroup.alpha = 0;
 
             OnLocalize();
         }
@@ -186,22 +186,20 @@ namespace com.norriria.gameworks.webview {
         /// onClose runs at once and no panel is made.
         /// </summary>
         static void ShowWebviewInformation(string url, System.Action onClose) {
-            var showable = true;
             var confName = "welletec_game_ad.json";
             var confStr = GWCoreUtils.ReadTextFileFromAssets(confName);
             var conf = new WelletecGameAdConf();
             try {
-                var obj2Objec = FrameworkUtils.JsonDeserialize<WelletecGameAdConf>(confStr);
-                if (obj2Objec != null) {
-                    conf = obj2Objec;
+                var parsedConf = FrameworkUtils.JsonDeserialize<WelletecGameAdConf>(confStr);
+                if (parsedConf != null) {
+                    conf = parsedConf;
                 }
             }
             catch (System.Exception) {
                 
             }
 
-            showable = conf.IsShowable;
-            if (!showable) {
+            if (!conf.IsShowable) {
                 onClose();
                 return;
             }
@@ -224,7 +222,7 @@ namespace com.norriria.gameworks.webview {
                 subPath = subPath + "_portrait";
             }
 
-            var go = (GameObject)Instantiate(Resources.Load(subPath) as GameObject, wnd.transform, false);
+            var go = Instantiate(Resources.Load(subPath) as GameObject, wnd.transform, false);
             go.GetComponent<SimpleWebview>().SetOnCloseListener(onClose);
             
             go.GetComponent<SimpleWebview>().ShowWebview(url, isLandscape);
@@ -246,17 +244,17 @@ namespace com.norriria.gameworks.webview {
 
         void tryParseData(string msg, Action onSuccess, Action onFail) {
             try {
-                var webNfo = WelletecAdMsgParser.ParseJson(msg);
+                var adInfo = WelletecAdMsgParser.ParseJson(msg);
 
                 // An empty list or any exception ends in onFail, and that closes the panel.
-                if (webNfo.Items.Count > 0) {
-                    for (int i = 0; i < webNfo.Items.Count; i++) {
-                        var p = webNfo.Items[i];
+                if (adInfo.Items.Count > 0) {
+                    for (int i = 0; i < adInfo.Items.Count; i++) {
+                        var adItem = adInfo.Items[i];
                         var item = UnityEngine.Object.Instantiate(ItemSample, ItemContents, false);
-                        item.name = "[WebBtn]" + p.Link;
+                        item.name = "[WebBtn]" + adItem.Link;
                         // Each tile starts inactive and is only shown once its image downloads.
                         item.gameObject.SetActive(false);
-                        item.HttpFetch(p);
+                        item.HttpFetch(adItem);
                         viewButtons.Add(item);
                     }
                     onSuccess();
@@ -288,9 +286,9 @@ namespace com.norriria.gameworks.webview {
 
                 this.Url = pUrl;
 
-                var cv2 = WebviewCanvas.GetComponent<CanvasGroup>();
+                var canvasGroup = WebviewCanvas.GetComponent<CanvasGroup>();
 
-                cv2.alpha = 0;
+                canvasGroup.alpha = 0;
                 WebviewCanvas.GetComponent<Animator>().SetBool("createDialog", true);
 
                 StartCoroutine(coroShowWebview(Url, isLandScape));
@@ -317,8 +315,8 @@ namespace com.norriria.gameworks.webview {
         IEnumerator selfClose() {
             // Shows 5 down to 0, one second each, so the panel closes about 6.2 seconds after it
             // opens.
-            for (var an = 5; an >= 0; an--) {
-                CountDownText.text = an.ToString();
+            for (var secondsLeft = 5; secondsLeft >= 0; secondsLeft--) {
+                CountDownText.text = secondsLeft.ToString();
                 yield return new WaitForSeconds(1);
             }
 
@@ -398,8 +396,7 @@ namespace com.norriria.gameworks.webview {
         }
         #endregion
         public static bool IsLandscape() {
-            var lscape = Screen.height < Screen.width;
-            return lscape;
+            return Screen.height < Screen.width;
         }
 
         public class WelletecGameAdConf {
@@ -433,17 +430,17 @@ namespace com.norriria.gameworks.webview {
 
             for (var m = System.Text.RegularExpressions.Regex.Match(msg, partten); m.Success; m = m.NextMatch()) {
                 var link = m.Groups["link"].Value;
-                var lm = System.Text.RegularExpressions.Regex.Match(link, parttenLink);
-                var link_v = lm.Groups["link"].Value;
+                var hrefMatch = System.Text.RegularExpressions.Regex.Match(link, parttenLink);
+                var href = hrefMatch.Groups["link"].Value;
 
                 var imgur = m.Groups["imgur"].Value;
-                var mur = System.Text.RegularExpressions.Regex.Match(imgur, parttenImgur);
-                var img_v = mur.Groups["imgur"].Value;
-                if (!string.IsNullOrEmpty(link_v) && !string.IsNullOrEmpty(img_v)) {
-                    var p = new SimpleWebview.WebAdInfo.AdItem();
-                    p.Link = link_v;
-                    p.Image = "https://www.gamead.example" + img_v;
-                    ret.Items.Add(p);
+                var srcMatch = System.Text.RegularExpressions.Regex.Match(imgur, parttenImgur);
+                var src = srcMatch.Groups["imgur"].Value;
+                if (!string.IsNullOrEmpty(href) && !string.IsNullOrEmpty(src)) {
+                    var adItem = new SimpleWebview.WebAdInfo.AdItem();
+                    adItem.Link = href;
+                    adItem.Image = "https://www.gamead.example" + src;
+                    ret.Items.Add(adItem);
                 }
 
             }
