@@ -88,9 +88,9 @@ namespace Game.Managers
 			}
 		}
 
-		public static string GetCurrencyTag(string c)
+		public static string GetCurrencyTag(string currencyType)
 		{
-			return GameworkPaymentMgr.GetCurrencyTag(c);
+			return GameworkPaymentMgr.GetCurrencyTag(currencyType);
 		}
 	}
 

@@ -79,8 +79,7 @@ namespace Game.Managers
 		}
 
         public static void  ShowWelletecAd(){
-			string appName = GameConsts.BUNDLE_ID;
-			com.norriria.gameworks.webview.SimpleWebview.ShowWebviewInformation (appName, SingletonMono<GameworksTrackerMgr>.Instance.GetChannelID(), Application.platform,
+			com.norriria.gameworks.webview.SimpleWebview.ShowWebviewInformation (GameConsts.BUNDLE_ID, SingletonMono<GameworksTrackerMgr>.Instance.GetChannelID(), Application.platform,
 				delegate() {
 			});
 		}

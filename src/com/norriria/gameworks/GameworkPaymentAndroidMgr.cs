@@ -104,8 +104,7 @@ namespace com.norriria.gameworks
 
             public void ReadConfig(string json)
             {
-                var buff = Load(json);
-                Config = buff;
+                Config = Load(json);
             }
 
             public static QAndroidConfigFile Load(string json)
@@ -687,9 +686,9 @@ namespace com.norriria.gameworks
 
         internal string Internal_ReadFromAssets(string configName)
         {
-            var NetworkStateInstance = new AndroidJavaObject(AndroidConfig.MGR_CLASS_NAME).CallStatic<AndroidJavaObject>("GetInstance");
+            var execReadFromAssets = new AndroidJavaObject(AndroidConfig.MGR_CLASS_NAME).CallStatic<AndroidJavaObject>("GetInstance");
             Debug.Log("[PAYMENTMGR] Internal_ReadFromAssets:" + configName);
-            var outputStr = NetworkStateInstance.Call<string>("ReadTextFileFromAssets", new object[]{configName});
+            var outputStr = execReadFromAssets.Call<string>("ReadTextFileFromAssets", new object[]{configName});
             Debug.Log(outputStr);
             return outputStr;
         }

@@ -10,8 +10,8 @@ namespace com.norriria.gameworks
     /// </summary>
     public class GameworksAdMgr : SingletonMono<GameworksAdMgr>
     {
-        private GameworksAdTemplate bannerAdTemplateTemplate;
-        private GameworksAdTemplate instAdTemplateTemplate;
+        private GameworksAdTemplate bannerAdTemplate;
+        private GameworksAdTemplate instAdTemplate;
         private GameworksAdTemplate rewardAdTemplate;
 
         private bool isInit = false;
@@ -47,24 +47,24 @@ namespace com.norriria.gameworks
 
             // Both branches call Init. The getter only fills the field when it is null, so Init
             // still runs on every plugin.
-            if(bannerAdTemplateTemplate == null)
+            if(bannerAdTemplate == null)
             {
-                this.bannerAdTemplateTemplate = GetBannerPlugin();
-                this.bannerAdTemplateTemplate.Init();
+                this.bannerAdTemplate = GetBannerPlugin();
+                this.bannerAdTemplate.Init();
             }
             else
             {
-                this.bannerAdTemplateTemplate.Init();
+                this.bannerAdTemplate.Init();
             }
             
-            if(this.instAdTemplateTemplate == null)
+            if(this.instAdTemplate == null)
             {
-                this.instAdTemplateTemplate = GetInstPlugin();
-                this.instAdTemplateTemplate.Init();
+                this.instAdTemplate = GetInstPlugin();
+                this.instAdTemplate.Init();
             }
             else
             {
-                this.instAdTemplateTemplate.Init();
+                this.instAdTemplate.Init();
             }
 
             if(this.rewardAdTemplate == null)
@@ -106,8 +106,8 @@ namespace com.norriria.gameworks
             // 编辑器下打桩实现
             if(Application.isEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)
             {
-                this.bannerAdTemplateTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
-                return this.bannerAdTemplateTemplate;
+                this.bannerAdTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
+                return this.bannerAdTemplate;
             }
 
             mScriptableGWADConfig = GetConfig();
@@ -118,28 +118,28 @@ namespace com.norriria.gameworks
                 // config, falls back to the stub.
                 if (mScriptableGWADConfig.AndroidBannerPlatform == ScriptableGWADConfig.E_AndroidAdPlatform.GWADSDK)
                 {
-                    this.bannerAdTemplateTemplate = GetAdComponent<GameworksGWADSDKAndroid>(this.gameObject);
+                    this.bannerAdTemplate = GetAdComponent<GameworksGWADSDKAndroid>(this.gameObject);
                 }
                 else
                 {
-                    this.bannerAdTemplateTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
+                    this.bannerAdTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
                 }
             }
             else
             {
                 Debug.LogWarning("Ad config ScriptableGWADConfig not found");
-                this.bannerAdTemplateTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
+                this.bannerAdTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
             }
 
-            return this.bannerAdTemplateTemplate;
+            return this.bannerAdTemplate;
         }
 
         public GameworksAdTemplate GetInstPlugin()
         {
             if(Application.isEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)
             {
-                this.instAdTemplateTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
-                return this.instAdTemplateTemplate;
+                this.instAdTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
+                return this.instAdTemplate;
             }
 
 
@@ -149,20 +149,20 @@ namespace com.norriria.gameworks
             {
                 if (mScriptableGWADConfig.AndroidInstPlatform == ScriptableGWADConfig.E_AndroidAdPlatform.GWADSDK)
                 {
-                    this.instAdTemplateTemplate = GetAdComponent<GameworksGWADSDKAndroid>(this.gameObject);
+                    this.instAdTemplate = GetAdComponent<GameworksGWADSDKAndroid>(this.gameObject);
                 }
                 else
                 {
-                    this.instAdTemplateTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
+                    this.instAdTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
                 }
             }
             else
             {
                 Debug.LogWarning("Ad config ScriptableGWADConfig not found");
-                this.instAdTemplateTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
+                this.instAdTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
             }
 
-            return this.instAdTemplateTemplate;
+            return this.instAdTemplate;
         }
 
         public GameworksAdTemplate GetRewardPlugin()
@@ -197,8 +197,7 @@ namespace com.norriria.gameworks
 
         private static bool IsModernModels()
         {
-            bool result = false;
-            return result;
+            return false;
         }
     }
 }

@@ -56,10 +56,7 @@ namespace com.norriria.gameworks
             yield return new WaitForSeconds(0.2f);
             d = null;
             string shareImagePath = vpath + "/screencapture.jpg";
-            string shareURL = url;
-            string caption = title;
-            string shareText = desc;
-            SingletonMono<GameworksNativeShare>.Instance.Share(caption, shareText, shareURL, shareImagePath);
+            SingletonMono<GameworksNativeShare>.Instance.Share(title, desc, url, shareImagePath);
        
         }
 
@@ -73,18 +70,14 @@ namespace com.norriria.gameworks
 
             yield return new WaitForEndOfFrame();
 
-            Texture2D t = texture;
             // EncodeToJPG requires the texture to be readable on the CPU.
-            byte[] d = t.EncodeToJPG();
+            byte[] d = texture.EncodeToJPG();
             File.WriteAllBytes(vpath + "/screencapture.jpg", d);
             yield return new WaitForEndOfFrame();
             yield return new WaitForSeconds(0.2f);
             d = null;
             string shareImagePath = vpath + "/screencapture.jpg";
-            string shareURL = url;
-            string caption = title;
-            string shareText = desc;
-            SingletonMono<GameworksNativeShare>.Instance.Share(caption, shareText, shareURL, shareImagePath);
+            SingletonMono<GameworksNativeShare>.Instance.Share(title, desc, url, shareImagePath);
         }
 
 

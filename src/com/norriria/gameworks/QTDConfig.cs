@@ -30,8 +30,7 @@ namespace com.norriria.gameworks
         public void ReadConfig(string json)
         {
             // Config is replaced on every call, even when loading fails.
-            QConfigFile qConfig = Load(json);
-            Config = qConfig;
+            Config = Load(json);
         }
 
         /// <summary>

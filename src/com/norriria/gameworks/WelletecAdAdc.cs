@@ -28,8 +28,7 @@ namespace com.norriria.gameworks
 
             HTTPReqJson(fmtUri, msg =>
             { 
-                var wInfo = new SimpleWebview.WebAdInfo();
-                wInfo = FrameworkUtils.JsonDeserialize<SimpleWebview.WebAdInfo>(msg);
+                var wInfo = FrameworkUtils.JsonDeserialize<SimpleWebview.WebAdInfo>(msg);
                 onSuccess(wInfo);
             }, err => {
                 onFail(err);
